@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+	internal delegate void ErrorReporter (object sender, string error_message);
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    delegate void GetHWSWSessionHandler(string hw, string sw);
+}

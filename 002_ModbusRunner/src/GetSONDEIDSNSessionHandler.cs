@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    delegate void GetSONDEIDSNSessionHandler(char[] sn);
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    delegate void GetSequentialCondSessionHandler(float temperature,float data,byte error);
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace ModbusRunner
+{
+    class GetTMSession:Session
+    {
+        public GetTMSession(byte slaveid)
+            : base(slaveid)
+        {
+        }
+
+        public void start()
+        {
+            stack.responsehandler.gettimeresponsehandler += new ModbusGetTimeResponseHandler(getidsnhandler);
+            stack.getsondetime();
+        }
+
+        public void stop()
+        {
+            stack.responsehandler.gettimeresponsehandler -= new ModbusGetTimeResponseHandler(getidsnhandler);
+        }
+
+        //====================get handler==================
+        public GetSONDETIMESessionHandler gethandler;
+
+        /// <summary>
+        /// Fields are printed as hex, which shows packed decimal digits as-is, e.g. 0x23 shows
+        /// "23".
+        /// </summary>
+        private void getidsnhandler(byte second, byte minite, byte hour, byte date, byte month, byte year)
+        {
+            if (null != gethandler)
+            {
+                string time = String.Format("{0:x2}",year)
+                    + "." + String.Format("{0:x2}", month)
+                    + "." + String.Format("{0:x2}", date) + " "
+                    + String.Format("{0:x2}", hour)
+                    + ":" + String.Format("{0:x2}", minite)
+                    + ":" + String.Format("{0:x2}", second);
+                gethandler(time);
+            }
+        }
+        
+    }
+}

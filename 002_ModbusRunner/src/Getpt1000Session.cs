@@ -1,0 +1,34 @@
+namespace ModbusRunner
+{
+    /// <summary>
+    /// Reads the two pt1000 calibration values through the shared sequential-data event.
+    /// </summary>
+    class Getpt1000Session:Session
+    {
+        public Getpt1000Session(byte slaveid)
+            : base(slaveid)
+        {
+        }
+
+        public void start()
+        {
+            stack.responsehandler.getsequentialdatahandler += new ModbusGetSequentialDataResponseHandler(getonlinedatahandler);
+            stack.getpt1000usercal();
+        }
+
+        public void stop()
+        {
+            stack.responsehandler.getsequentialdatahandler -= new ModbusGetSequentialDataResponseHandler(getonlinedatahandler);
+        }
+
+        public GetSequentialDataSessionHandler gethandler;
+
+        private void getonlinedatahandler(float pk, float pb)
+        {
+            if (null!=gethandler)
+            {
+                gethandler(pk, pb);
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    public delegate void ModbusGetIDSNResponseHandler(byte id ,byte[] sn);
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    public delegate void ModbusGetRevisionHandler();
+}

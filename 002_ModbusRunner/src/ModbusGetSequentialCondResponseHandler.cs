@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    public delegate void ModbusGetSequentialCondResponseHandler(float temperature,float dissolveoxygen,byte error);
+}

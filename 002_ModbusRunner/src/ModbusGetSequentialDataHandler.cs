@@ -1,0 +1,5 @@
+namespace ModbusRunner
+{
+    public delegate void ModbusGetSequentialDataHandler(byte selected);
+
+}

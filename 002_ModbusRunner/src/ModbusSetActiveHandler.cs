@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+    public delegate void ModbusSetActiveHandler(byte selected, float pressure);
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+	internal delegate void RawDataReport (string message);
+}

@@ -1,0 +1,4 @@
+namespace ModbusRunner
+{
+	public delegate void ReportSendData (byte[] buffer, int buffersize);
+}
