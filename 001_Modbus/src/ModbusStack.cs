@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Modbus;
 
-namespace Modbus
+namespace ModbusRunner
 {
     /// <summary>
     /// One half of a link in master or slave mode. It builds frames addressed to slaveaddr, gathers
@@ -355,9 +356,9 @@ namespace Modbus
             int offset = ModbusStruct.PackageGetSlaveId(wbuffer, wcommand, slaveaddr);
             send(wbuffer, offset);
         }
-        public void getuserpara()
+        public void getuserpara(byte select)
         {
-            int offset = ModbusStruct.PackageGetUsercal(wbuffer, wcommand,  slaveaddr);
+            int offset = ModbusStruct.PackageGetUsercal(wbuffer, wcommand, select, slaveaddr);
             send(wbuffer, offset);
         }
         public void getorpuserpara()
@@ -365,9 +366,9 @@ namespace Modbus
             int offset = ModbusStruct.PackageGetOrpUsercal(wbuffer, wcommand,  slaveaddr);
             send(wbuffer, offset);
         }
-        public void setuserpara(float parak, float parab)
+        public void setuserpara(float parak, float parab, byte select)
         {
-            int offset = ModbusStruct.PackageSetUsercal(wbuffer, wcommand, parak,parab,  slaveaddr);
+            int offset = ModbusStruct.PackageSetUsercal(wbuffer, wcommand, parak,parab, select, slaveaddr);
             send(wbuffer, offset);
         }
         public void setuserorppara(float parak, float parab)
@@ -400,6 +401,48 @@ namespace Modbus
         public void setprobepara( float p1, float p2, float p3, float p4, float p5, float p6, float p7, float p8, float p9, float p10 )
         {
             int offset = ModbusStruct.PackageSetPara(wbuffer, wcommand, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void calstart(byte select)
+        {
+            int offset = ModbusStruct.PackageCalStart(wbuffer, wcommand, select, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void getprostt(byte select)
+        {
+            int offset = ModbusStruct.PackageGetProStt(wbuffer, wcommand, select, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void geterror()
+        {
+            int offset = ModbusStruct.PackageGetError(wbuffer, wcommand, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void getsondetime()
+        {
+            int offset = ModbusStruct.PackageGetSondeTime(wbuffer, wcommand, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void setsondetime(byte[] time)
+        {
+            int offset = ModbusStruct.PackageSetSondeTime(wbuffer, wcommand, time, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void setproon(byte select)
+        {
+            int offset = ModbusStruct.PackageSetProPower(wbuffer, wcommand, select, 1, slaveaddr);
+            send(wbuffer, offset);
+        }
+
+        public void setprooff(byte select)
+        {
+            int offset = ModbusStruct.PackageSetProPower(wbuffer, wcommand, select, 0, slaveaddr);
             send(wbuffer, offset);
         }
 

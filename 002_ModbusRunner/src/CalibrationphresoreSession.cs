@@ -22,7 +22,7 @@ namespace ModbusRunner
             a5 = -6.56F;
             N = -1.04F;
             stack.responsehandler.setprobeparahandler += new  ModbusSetPressureResponseHandler(getonlinedatahandler);
-            stack.setphusercal(z4, a4, M, z5, a5, N);
+            stack.setpHcal(z4, a4, M, z5, a5, N);
         }
 
         public void stop()

@@ -125,7 +125,7 @@ namespace ModbusRunner
             // wrongflag is reset but never set, so handler always gets true.
             wrongflag = 0;
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
-            stack.setphusercal(b, m, k, b2, m2, k2);
+            stack.setpHcal(b, m, k, b2, m2, k2);
 
         } 
         

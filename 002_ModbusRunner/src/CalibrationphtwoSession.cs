@@ -81,9 +81,9 @@ namespace ModbusRunner
              // Select 2 writes the new fit into the first slot; any other value writes it into the
              // second slot.
              if (select == 2)
-                stack.setphusercal(b, m, k, b, fifthp, sixthp);
+                stack.setpHcal(b, m, k, b, fifthp, sixthp);
              else
-                 stack.setphusercal(b, fifthp, sixthp, b, m, k);
+                 stack.setpHcal(b, fifthp, sixthp, b, m, k);
         } 
         
         public void stop()

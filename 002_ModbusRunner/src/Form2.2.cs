@@ -6,10 +6,6 @@ namespace ModbusRunner
 {
     public partial class Form2 : Form
     {
-        public static int ONE_POINT_TYPE;
-        public static int TWO_POINT_TYPE;
-        public static int ZERO_POINT_TYPE;
-
         /// <summary>
         /// Tears down the dissolved oxygen live-reading session: every handler attached when it was
         /// started is removed first so no late callback reaches the form, then it is stopped,

@@ -1,6 +1,5 @@
 namespace ModbusRunner
 {
-    using ModbusRunner.ModbusHandle;
     using System;
     using System.Windows.Forms;
 

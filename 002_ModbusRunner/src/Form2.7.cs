@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using com.huawei.m2m.ModbusLib;
 using System.Timers;
 using System.IO.Ports;
 
@@ -31,5 +30,71 @@ namespace ModbusRunner
 		delegate void prosttdelegate(Byte stt);
 		delegate void promptdelegate(bool result);
 		#endregion
+
+		#region Fields
+		byte slaveid = 1;
+		int step;
+		int type;
+		int propmtcount;
+		string prmopt1;
+		string prmopt2;
+		float ctvaluetemp;
+		float phvaluetemp;
+		byte skipphlog;
+		int pt1000count;
+		float resdata;
+		float tamperature;
+		float oldk, oldb;
+		float oldp1, oldp2, oldp3, oldp4, oldp5, oldp6;
+		float[] pharray = new float[4];
+		float[] earray = new float[4];
+		float[] temparray = new float[3];
+		float[] doarray = new float[2];
+		float[] stdarray = new float[2];
+
+		CalibrateOneSession calibrateonesession;
+		CalibrateTwoSession calibratetwosession;
+		CalibrateZeroSession calibratezerosession;
+		CalibrationphresoreSession calibrationphresoresession;
+		CalibrationphthreeSession calibrationphthreesession;
+		CalibrationphtwoSession calibrationphtwosession;
+		Calibrationpt1000Session calibrationpt1000session;
+		GetallvalueSession getallvaluesession;
+		GetBrushSession getbrushsession;
+		GetphcalSession getphcalsession;
+		GetProbeUsercalSession getprobeusercalsession;
+		Getpt1000Session getpt1000session;
+		Getpt1000tempSession getpt1000tempsession;
+		GetSondeErrSession getsondeerrsession;
+		GetTMSession gettmsession;
+		GetVoltageSession getvoltagesession;
+		pHUsercalProcessSession pHusercalprocesssession;
+		ProbeUsercalProcessSession probeusercalprocesssession;
+		Restorept1000Session restorept1000session;
+		SetBrushSession setbrushsession;
+		SetIDSNSession setidsnsession;
+		SetphcalSession setphcalsession;
+		SetProbeUsercalSession setprobeusercalsession;
+		SetProPowOffSession setpropowoffsession;
+		SetProPowOnSession setpropowonsession;
+		SetTMSession settmsession;
+		StBrushSession stbrushsession;
+		#endregion
+
+		public Form2()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Appends one line to the log; sessions call it from their port and timer threads.
+		/// </summary>
+		private void updatemessage(string message)
+		{
+			if (txtmessage.InvokeRequired)
+				txtmessage.BeginInvoke(new updatemessagedelegate(updatemessage), new object[] { message });
+			else
+				txtmessage.AppendText(message + Environment.NewLine);
+		}
 	}
 }

@@ -32,6 +32,7 @@ namespace ModbusRunner
 					this.button41.Enabled = false;
 					this.button4.Enabled = true;
 					this.button5.Enabled = true;
+					this.button6.Enabled = true;
 				}
 				
 				else
@@ -91,8 +92,8 @@ namespace ModbusRunner
 			
 			step = 0;
 			propmtcount = 0;
-			// Defaults to three-point calibration. Skips made with button3 are what make a
-			// two-point calibration possible.
+			phvaluetemp = 4.00f;
+			// Defaults to three-point calibration; button4 starts the same run as two-point.
 			type = THREE_POINT_TYPE;
 
 			pHusercalprocesssession = new pHUsercalProcessSession(slaveid);
@@ -120,6 +121,11 @@ namespace ModbusRunner
 				pHusercalprocesssession = null;
 			}
 		}
+		private void button4_Click(object sender, System.EventArgs e)
+		{
+			button5_Click(sender, e);
+			type = TWO_POINT_TYPE;
+		}
 		//相当于getorpRMvalue2()的动作,把获得的实时电压值赋值给textbox9
 		private void getonlinehandlere(float data, float temperature)
 		{
@@ -138,9 +144,8 @@ namespace ModbusRunner
 		}
 		private void button2_Click(object sender, System.EventArgs e)
 		{
-			// Each press stores the reading for the pH currently prompted, then advances step. The
-			// first stored pH is whatever phvaluetemp held on entry; the later ones are 6.86 and
-			// 9.18, set below after the matching prompt.
+			// Each press stores the reading for the pH currently prompted, then advances step: 4.00
+			// set by the start, then 6.86 and 9.18, set below after the matching prompt.
 			pharray[step] = phvaluetemp;
 			earray[step] = float.Parse(this.textBox9.Text);
 			temparray[step++] = float.Parse(this.textBox10.Text);
@@ -253,12 +258,6 @@ namespace ModbusRunner
 								calibrationphtwosession.Fifthp = oldp2;
 								calibrationphtwosession.Sixthp = oldp3;
 							}
-							calibrationphthreesession.Oldk1 = oldp1;
-							calibrationphthreesession.Oldk2 = oldp2;
-							calibrationphthreesession.Oldk3 = oldp3;
-							calibrationphthreesession.Oldk5 = oldp5;
-							calibrationphthreesession.Oldk6 = oldp6;
-
 							calibrationphtwosession.start();
 						}
 						else

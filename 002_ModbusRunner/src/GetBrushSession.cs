@@ -13,7 +13,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.getwipperhandler += new ModbusSetparaDataHandler(getwipperhandler);
-            stack.getwipper();
+            stack.getBrushtime();
         }
 
         public void stop()

@@ -12,7 +12,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.getonlinedatahandler += new ModbusGetTemperatureResponseHandler(getdisolveoxygenhandler);
-            stack.getonlineCond();
+            stack.getonlineCond(0);
         }
 
         public void stop()

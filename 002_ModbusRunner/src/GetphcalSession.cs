@@ -13,7 +13,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.getpHcalresponseHandler += new ModbusGetpHCAlResponseHandler(getProbeparahandler);
-            stack.getphusercal();
+            stack.getpHcal();
         }
 
         public void stop()

@@ -13,7 +13,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.getsequentialdatahandler += new ModbusGetSequentialDataResponseHandler(getonlinedatahandler);
-            stack.getpt1000usercal();
+            stack.gettpuserpara();
         }
 
         public void stop()

@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
+using Modbus;
 
 namespace ModbusRunner
 {
-    /// <summary>
-    /// Type of the probe response function.
-    /// </summary>
-    delegate void GeneralHandler(int result,byte[] param);
-
 	public class ModbusResponseHandler
 	{
 		public ModbusSetActiveResponseHandler setactivehandler;

@@ -27,7 +27,7 @@ namespace ModbusRunner
         public void start()
         {           
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
-            stack.setpt1000usercal(pk,pb);
+            stack.settpuserpara(pk,pb);
         }
 
         public void stop()

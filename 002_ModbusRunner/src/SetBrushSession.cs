@@ -20,7 +20,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setwipperhandler);
-            stack.setwipper(time);
+            stack.sebruatime(time);
         }
 
         public void stop()

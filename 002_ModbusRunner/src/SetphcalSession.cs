@@ -56,7 +56,7 @@ namespace ModbusRunner
         public void start()
         {           
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
-            stack.setphusercal(firstp, secondp, thirdp, forthp, fifthp, sixthp);
+            stack.setpHcal(firstp, secondp, thirdp, forthp, fifthp, sixthp);
 
         }
         

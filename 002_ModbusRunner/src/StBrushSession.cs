@@ -13,7 +13,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(stwipperhandler);
-            stack.stwipper();
+            stack.sebruactive();
         }
 
         public void stop()

@@ -5,13 +5,6 @@ namespace ModbusRunner
 {
     public partial class Form2 : Form
     {
-        /// <summary>
-        /// These are the values of type that decide how many points the step button collects before
-        /// calibrating.
-        /// </summary>
-        public static int ONE_POINT_TYPE = 0;
-        public static int TWO_POINT_TYPE = 1;
-
         #region ORP PT1000 operation
         private void getrtcuserhandler(float k, float b)
         {
