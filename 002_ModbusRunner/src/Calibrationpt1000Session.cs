@@ -50,8 +50,8 @@ namespace ModbusRunner
             b = ((caltemp - pt1000res[n - 2]) * m) + pt1000res[n - 1];
             k = realres - b;
 
-            // k is computed but not sent; only the handler is subscribed.
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);            
+            stack.settpuserpara(1, k);
         }
 
         public void stop()

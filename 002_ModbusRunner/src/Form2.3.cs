@@ -771,6 +771,7 @@ namespace ModbusRunner
 
         private void button39_Click(object sender, EventArgs e)
         {
+            if (textBox32.Text == "") return;
             byte[] temp = new byte[8];
             byte[] temp1 = new byte[17];
             char[] c = textBox32.Text.ToCharArray();

@@ -109,14 +109,14 @@ namespace ModbusRunner
             setpropowoffsession.expirehandler += new OutTimeHandler(setpowofftimeout);
             if (setpropowoffsession.create(port.Text))
             {
-                // Any entry other than CH1 to CH4 keeps the default selector 5.
-                if (comboBox1.Text == "CH2")
+                // Any entry other than DO, TUR, CT or pH keeps the default selector 5.
+                if (comboBox1.Text == "TUR")
                     actsel = 2;
-                else if (comboBox1.Text == "CH3")
+                else if (comboBox1.Text == "CT")
                     actsel = 3;
-                else if (comboBox1.Text == "CH4")
+                else if (comboBox1.Text == "pH")
                     actsel = 4;
-                else if (comboBox1.Text == "CH1")
+                else if (comboBox1.Text == "DO")
                     actsel = 1;
                 // Select must be set after create succeeds and before start, because start sends
                 // the request using it.
@@ -1002,7 +1002,7 @@ namespace ModbusRunner
         {
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
-            setprobeusercalsession.expirehandler += new OutTimeHandler(resctusertimeout);
+            setprobeusercalsession.expirehandler += new OutTimeHandler(resphkbtimeout);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 4;
