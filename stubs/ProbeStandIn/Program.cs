@@ -207,14 +207,6 @@ namespace ProbeStandIn
                         reply = Cut(buffer, ModbusStruct.PackageGetIDSNResponse(buffer, command, address, sn, address));
                         said = "id=" + address + " sn=" + Hex(sn);
                         break;
-                    case ModbusFunctions.GETHWSW:
-                        reply = Cut(buffer, ModbusStruct.PackageGetHWSWResponse(buffer, command, 1, 0, 1, 0, address));
-                        said = "hw=1.0 sw=1.0";
-                        break;
-                    case ModbusFunctions.SETSLAVEID:
-                        reply = Frame(READ, obj, new[] { address });
-                        said = "address=" + address;
-                        break;
                 }
             }
             else if (fn == WRITE)
@@ -279,21 +271,6 @@ namespace ProbeStandIn
                         reply = Cut(buffer, ModbusStruct.PackageSetBruActive(buffer, command, address));
                         said = "brush started";
                         break;
-                    case ModbusFunctions.SETLEDACTIVE:
-                        reply = Cut(buffer, ModbusStruct.PackageSetLedActiveResponse(buffer, command, (byte)select, address));
-                        said = n >= 5 ? "led=" + select + " pressure=" + F(ModbusStruct.GetDataLedActivePressure(data)) : "led=" + select;
-                        break;
-                    case ModbusFunctions.DOUSERCALPARA:
-                        // setprobepara: ten floats; acknowledged and shown, kept nowhere
-                        reply = Ack(obj);
-                        said = "params=" + string.Join(",", Enumerable.Range(0, n / 4).Select(i => F(ToFloat(data, 4 * i))));
-                        break;
-                    case ModbusFunctions.SETSLAVEID:
-                        // answered from the old address; later requests must use the new one
-                        if (n < 1) break;
-                        reply = Ack(obj);
-                        said = "address " + address + " -> " + data[0];
-                        break;
                 }
             }
 
@@ -304,7 +281,6 @@ namespace ProbeStandIn
             }
             line.Write(reply, 0, reply.Length);
             line.Flush();
-            if (fn == WRITE && obj == (byte)ModbusFunctions.SETSLAVEID) address = data[0];
             Console.WriteLine(name + " " + (fn == READ ? "read" : "write") + " " + said);
             Console.Out.Flush();
         }
@@ -337,12 +313,6 @@ namespace ProbeStandIn
         static byte[] Int(int v)
         {
             return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
-        }
-
-        static float ToFloat(byte[] d, int i)
-        {
-            int v = (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3];
-            return BitConverter.ToSingle(BitConverter.GetBytes(v), 0);
         }
 
         static byte[] Join(byte[] a, byte[] b) { return a.Concat(b).ToArray(); }
