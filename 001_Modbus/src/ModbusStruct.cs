@@ -33,7 +33,7 @@ namespace Modbus
             return crc;
         }
 
-        private static int Package(byte[] buffer, byte[] command, byte function, byte ob, byte[] data, byte slaveaddr)
+        public static int Package(byte[] buffer, byte[] command, byte function, byte ob, byte[] data, byte slaveaddr)
         {
             buffer[0] = slaveaddr;
             buffer[1] = command[0] = function;
@@ -52,7 +52,7 @@ namespace Modbus
             return Package(buffer, command, function, (byte)ob, data, slaveaddr);
         }
 
-        private static byte[] Floats(params float[] values)
+        public static byte[] Floats(params float[] values)
         {
             byte[] data = new byte[values.Length * 4];
             for (int i = 0; i < values.Length; i++)

@@ -154,7 +154,7 @@ namespace ProbeStandIn
                     case ModbusFunctions.BINARYONLINE:
                         if (readings.ContainsKey(select))
                         {
-                            reply = Frame(READ, obj, Floats(readings[select]));
+                            reply = Frame(READ, obj, ModbusStruct.Floats(readings[select]));
                             said = "select=" + select + " value=" + F(readings[select]);
                         }
                         else said = null; // no reading on this channel: no answer
@@ -168,27 +168,23 @@ namespace ProbeStandIn
                         }
                         break;
                     case ModbusFunctions.DOCALPARA:
-                        reply = Frame(READ, obj, Join(Floats(K(select), B(select)), new byte[8]));
+                        reply = Frame(READ, obj, Join(ModbusStruct.Floats(K(select), B(select)), new byte[8]));
                         said = "select=" + select + " k=" + F(K(select)) + " b=" + F(B(select));
                         break;
                     case ModbusFunctions.DOUSERCALPARA:
                         if (select == 4)
                         {
-                            reply = Frame(READ, obj, Floats(ph));
+                            reply = Frame(READ, obj, ModbusStruct.Floats(ph));
                             said = "select=4 pH=" + string.Join(",", ph.Select(F));
                         }
-                        else
-                        {
-                            reply = Frame(READ, obj, Join(Floats(K(select), B(select)), new byte[8]));
-                            said = "select=" + select + " k=" + F(K(select)) + " b=" + F(B(select));
-                        }
+                        else goto case ModbusFunctions.DOCALPARA;
                         break;
                     case ModbusFunctions.PHCALPARA:
-                        reply = Frame(READ, obj, Floats(ph));
+                        reply = Frame(READ, obj, ModbusStruct.Floats(ph));
                         said = "pH=" + string.Join(",", ph.Select(F));
                         break;
                     case ModbusFunctions.PTCALPARA:
-                        reply = Frame(READ, obj, Floats(ptK, ptB));
+                        reply = Frame(READ, obj, ModbusStruct.Floats(ptK, ptB));
                         said = "k=" + F(ptK) + " b=" + F(ptB);
                         break;
                     case ModbusFunctions.WIPPER:
@@ -288,28 +284,16 @@ namespace ProbeStandIn
         // ---- frames the project's ModbusStruct has no builder for ----
         static byte[] Frame(byte fn, byte obj, byte[] data)
         {
-            byte[] f = new byte[data.Length + 6];
-            f[0] = address;
-            f[1] = fn;
-            f[2] = obj;
-            f[3] = (byte)data.Length;
-            data.CopyTo(f, 4);
-            ushort crc = ModbusStruct.Crc16(f, data.Length + 4);
-            f[data.Length + 4] = (byte)crc;
-            f[data.Length + 5] = (byte)(crc >> 8);
-            return f;
+            byte[] buffer = new byte[data.Length + 6];
+            ModbusStruct.Package(buffer, new byte[3], fn, obj, data, address);
+            return buffer;
         }
 
         static byte[] Ack(byte obj) { return Frame(WRITE, obj, new byte[0]); }
 
         static byte[] Cut(byte[] buffer, int len) { return buffer.Take(len).ToArray(); }
 
-        // ---- numbers, most significant byte first ----
-        static byte[] Floats(params float[] values)
-        {
-            return values.SelectMany(v => Int(BitConverter.ToInt32(BitConverter.GetBytes(v), 0))).ToArray();
-        }
-
+        // ---- an int, most significant byte first ----
         static byte[] Int(int v)
         {
             return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
