@@ -93,8 +93,8 @@ namespace Modbus
 
             sethandlertable[(int)ModbusRegisterPosition.T_PARA_REG_POS] += setactive;
 
-            // A read of this register is decoded as an ID and serial-number reply.
-            gethandlertable[(int)ModbusRegisterPosition.ONLINE_READ_T_REG_POS] += getidsn;
+            // A read of the online temperature register goes to the temperature decoder.
+            gethandlertable[(int)ModbusRegisterPosition.ONLINE_READ_T_REG_POS] += getmultidata;
             gethandlertable[(int)ModbusRegisterPosition.BRU_TIME_REG_POS] += getbrutimedata;
             sethandlertable[(int)ModbusRegisterPosition.BRU_TIME_REG_POS] += setbrutimedata;
             sethandlertable[(int)ModbusRegisterPosition.SBRU_TIME_REG_POS] += setactive;

@@ -103,11 +103,10 @@ namespace ModbusRunner
             in_buf_index = 0;
             if (null != sendreporter)
                 sendreporter(buffer, length);
-            sender(length, buffer);
-
-            // The guard starts only after sender returns. The one-second window therefore counts
-            // from the end of the send call.
+            // The guard starts before sender is called, so a reply that arrives while the send call
+            // is still running cancels it instead of being overwritten by it.
             GuardThreadStart();
+            sender(length, buffer);
 
         }
         private int step = IDLE;
@@ -125,14 +124,17 @@ namespace ModbusRunner
             });
             t.Start();
             // Guard threads are kept in this list so GuardThreadStop can abort them. Several sends
-            // in a row leave several guards alive until a reply or stop() clears them.
-            read_protect_list.Add(t);
+            // in a row leave several guards alive until a reply or stop() clears them. The sending
+            // and the receiving thread both use the list, so it is locked.
+            lock (read_protect_list)
+                read_protect_list.Add(t);
         }
 
         private void GuardThreadStop()
         {
             // Every pending guard thread is aborted and removed, so none of them can raise a
             // timeout afterwards.
+            lock (read_protect_list)
             while (0 != read_protect_list.Count)
             {
                 Thread t = read_protect_list.First();

@@ -73,6 +73,7 @@ namespace ModbusRunner
                 e = parab;
                 wrongflag = 1;
             }
+            else wrongflag = 0;
 
             stack.responsehandler.setprobepressurehandler += setprobeUsercalhandler;
             stack.setuserpara(b, e, select);

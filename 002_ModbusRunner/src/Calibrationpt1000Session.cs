@@ -37,10 +37,10 @@ namespace ModbusRunner
         public void start()
         {
             float m, b, k;
-            int i = 0;
-            // Finds the first table temperature above caltemp. At or below -20 i is 0 and n-2 is
-            // negative, so it throws; at 80 or above i is 11 and n+1 runs past the end.
-            for (; i < 11; i++)
+            int i = 1;
+            // Finds the first table temperature above caltemp. Below -10 the first segment and at
+            // 70 or above the last one is used, so a temperature outside the table extrapolates.
+            for (; i < 10; i++)
                 if (caltemp < pt1000res[i * 2])
                     break;
             int n = (i * 2);

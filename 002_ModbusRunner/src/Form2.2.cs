@@ -75,11 +75,14 @@ namespace ModbusRunner
 
         /// <summary>
         /// Each expiry of the live session simply restarts it, so polling continues until the
-        /// session is torn down explicitly.
+        /// session is torn down explicitly. The expiry runs on the guard thread, so the field is
+        /// read once: the UI thread may clear it meanwhile.
         /// </summary>
         private void setusertimeout()
         {
-            probeusercalprocesssession.restart();
+            ProbeUsercalProcessSession session = probeusercalprocesssession;
+            if (null != session)
+                session.restart();
         }
         /// <summary>
         /// Shows each live reading to six decimals; the text shown is what a capture press later
@@ -95,8 +98,10 @@ namespace ModbusRunner
             else
             {
                 textBox17.Text = String.Format("{0:f6}", dosat);
-                // Receiving a value also restarts the session, keeping the polling cycle running.
-                probeusercalprocesssession.restart();
+                // Receiving a value also restarts the session, keeping the polling cycle running,
+                // unless a capture press or an absent probe tore it down after the value was queued.
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
 
@@ -108,8 +113,11 @@ namespace ModbusRunner
         {
             // step is only reset by the start buttons, so each press stores the current live
             // reading and advances; a third press in a two-point run would index past whatever
-            // size doarray has.
-            doarray[step++] = float.Parse(textBox17.Text);
+            // size doarray has. A press before the first reading is shown stores nothing.
+            float reading;
+            if (!float.TryParse(textBox17.Text, out reading))
+                return;
+            doarray[step++] = reading;
             if (type == Form2.ONE_POINT_TYPE)
             {
                 button18.Enabled = true;
@@ -209,7 +217,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -237,7 +245,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -259,7 +267,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibtwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(caltwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(caltwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -283,7 +291,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibtwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(caltwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(caltwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -413,7 +421,7 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// Shows success whatever the result flag says, then releases the write session.
+        /// Shows success when the result flag says so, then releases the write session.
         /// </summary>
         private void resuserhandlere(bool result)
         {
@@ -424,7 +432,8 @@ namespace ModbusRunner
             }
             else
             {
-                textBox18.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox18.Text = "Set/Restore succeed!";
                 resusertimeout();
             }
         }
@@ -602,7 +611,9 @@ namespace ModbusRunner
 
         private void setuserturtimeout()
         {
-            probeusercalprocesssession.restart();
+            ProbeUsercalProcessSession session = probeusercalprocesssession;
+            if (null != session)
+                session.restart();
         }
         /// <summary>
         /// Shows the live turbidity reading that the capture press parses, six decimals.
@@ -617,7 +628,8 @@ namespace ModbusRunner
             else
             {
                 textBox22.Text = String.Format("{0:f6}", dosat);
-                probeusercalprocesssession.restart();
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
 
@@ -626,10 +638,13 @@ namespace ModbusRunner
             // The reading and the operator-typed standard share one index, so doarray[n] and
             // stdarray[n] always describe the same point; step advances only after both are
             // stored.
-            doarray[step] = float.Parse(textBox22.Text);
-            // float.Parse uses the current culture and throws on empty or malformed text, in which
-            // case step has already been used for doarray but not advanced.
-            stdarray[step++] = float.Parse(textBox23.Text);
+            float reading, standard;
+            // Both are parsed in the current culture first: empty or malformed text stores nothing
+            // and leaves step where it was.
+            if (!float.TryParse(textBox22.Text, out reading) || !float.TryParse(textBox23.Text, out standard))
+                return;
+            doarray[step] = reading;
+            stdarray[step++] = standard;
             if (type == Form2.ONE_POINT_TYPE)
             {
                 button22.Enabled = true;
@@ -745,7 +760,7 @@ namespace ModbusRunner
                 {
                     calibratezerosession.expirehandler -= new OutTimeHandler(calibturzerotimeout);
                     calibratezerosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratezerosession.resulthandler += new ResultHandler(calturzerohandlere);
+                    calibratezerosession.resulthandler -= new ResultHandler(calturzerohandlere);
                     calibratezerosession.stop();
                     calibratezerosession.destory();
                     calibratezerosession = null;
@@ -772,7 +787,7 @@ namespace ModbusRunner
                 {
                     calibratezerosession.expirehandler -= new OutTimeHandler(calibturzerotimeout);
                     calibratezerosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratezerosession.resulthandler += new ResultHandler(calturzerohandlere);
+                    calibratezerosession.resulthandler -= new ResultHandler(calturzerohandlere);
                     calibratezerosession.stop();
                     calibratezerosession.destory();
                     calibratezerosession = null;
@@ -793,7 +808,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibturonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calturonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calturonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -818,7 +833,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibturonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calturonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calturonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -839,7 +854,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibturtwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calturtwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calturtwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -863,7 +878,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibturtwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calturtwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calturtwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -937,7 +952,8 @@ namespace ModbusRunner
             }
             else
             {
-                textBox21.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox21.Text = "Set/Restore succeed!";
                 resturusertimeout();
             }
         }

@@ -57,11 +57,14 @@ namespace ModbusRunner
 
         /// <summary>
         /// Runs when the polling session expires. Restarting it keeps the session polling until it
-        /// is explicitly stopped.
+        /// is explicitly stopped. It runs on the guard thread, so the field is read once: the UI
+        /// thread may clear it meanwhile.
         /// </summary>
         private void setusercttimeout()
         {
-            probeusercalprocesssession.restart();
+            ProbeUsercalProcessSession session = probeusercalprocesssession;
+            if (null != session)
+                session.restart();
         }
         /// <summary>
         /// Shows each conductivity reading with six decimals. That text is what button30 later
@@ -78,8 +81,9 @@ namespace ModbusRunner
             {
                 textBox25.Text = string.Format("{0:f6}", dosat);
                 // Restarting after each reading keeps the session alive while readings keep
-                // arriving.
-                probeusercalprocesssession.restart();
+                // arriving, unless an abort or an absent probe tore it down after this was queued.
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
         /// <summary>
@@ -133,12 +137,16 @@ namespace ModbusRunner
             // Each press of this button stores one calibration pair. The first value is the
             // reference value of the solution the operator was asked to use, and the second is the
             // last probe reading shown in textBox25. The first pair is (0, reading) because
-            // button29 sets ctvaluetemp to 0 for the 0uS/cm prompt.
+            // button29 sets ctvaluetemp to 0 for the 0uS/cm prompt. A press before the first
+            // reading is shown stores nothing.
+            float reading;
+            if (!float.TryParse(textBox25.Text, out reading))
+                return;
             pharray[step] = ctvaluetemp;
             // step counts only the points actually captured, while propmtcount counts the prompts
             // shown. They diverge when button31 skips a prompt, and the point-count checks further
             // down compare step, not propmtcount.
-            earray[step++] = float.Parse(textBox25.Text);
+            earray[step++] = reading;
             if (propmtcount == 0)
             {
                 // The reference value set here is stored by the next press, so each prompt's value
@@ -390,7 +398,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibctonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calctonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calctonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -418,7 +426,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibctonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calctonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calctonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -444,7 +452,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibcttwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calcttwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calcttwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -471,7 +479,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibcttwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calcttwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calcttwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -537,8 +545,8 @@ namespace ModbusRunner
             }
         }
         /// <summary>
-        /// Any result, true or false, is shown as success, and the session is then closed through
-        /// the timeout cleanup.
+        /// A true result is shown as success, and the session is then closed through the timeout
+        /// cleanup.
         /// </summary>
         private void resctuserhandlere(bool result)
         {
@@ -549,7 +557,8 @@ namespace ModbusRunner
             }
             else
             {
-                textBox24.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox24.Text = "Set/Restore succeed!";
                 resctusertimeout();
             }
         }
@@ -771,14 +780,14 @@ namespace ModbusRunner
 
         private void button39_Click(object sender, EventArgs e)
         {
-            if (textBox32.Text == "") return;
+            // The text must hold all 17 characters "yy.MM.dd hh:mm:ss"; a shorter one sends nothing.
+            if (textBox32.Text.Length < 17) return;
             byte[] temp = new byte[8];
             byte[] temp1 = new byte[17];
             char[] c = textBox32.Text.ToCharArray();
             for (int i = 0; i < 17; i++)
             {
-                // Each character becomes its digit value by subtracting '0' (0x30). The text must
-                // be at least 17 characters long, or c[i] throws IndexOutOfRangeException.
+                // Each character becomes its digit value by subtracting '0' (0x30).
                 temp1[i] = (byte)(c[i] - 0x30);
             }
             // Two digits are packed into one byte as BCD, with the high digit times 0x10 plus the

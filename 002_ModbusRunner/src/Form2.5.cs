@@ -236,7 +236,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
                 probeusercalprocesssession.getvalhandler -= new GetTemperatureSessionHandler(getoilhandlere);
                 probeusercalprocesssession.gethandler -= new GetSequentialDataSessionHandler(getusercalhandlere);
-                probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getorpstthandler);
+                probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getoilstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
                 probeusercalprocesssession.destory();
@@ -256,8 +256,10 @@ namespace ModbusRunner
 
                 textBox58.Text = string.Format("{0:f6}", oil);
                 // Each displayed value restarts the polling session, so the reading keeps
-                // refreshing until the operator confirms a point or aborts.
-                probeusercalprocesssession.restart();
+                // refreshing until the operator confirms a point or aborts; a value queued before
+                // that finds no session.
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
 
@@ -299,10 +301,13 @@ namespace ModbusRunner
             // The raw reading from textBox58 and the operator's standard value from textBox57 are
             // stored at the same index, so doarray[i] and stdarray[i] always describe the same
             // calibration point. The step counter advances only after both parses succeed. If
-            // either text fails to parse, the exception leaves the step and the arrays as they
-            // were.
-            doarray[step] = float.Parse(textBox58.Text);
-            stdarray[step++] = float.Parse(textBox57.Text);
+            // either text fails to parse, nothing is stored and the step and the arrays stay as
+            // they were.
+            float reading, standard;
+            if (!float.TryParse(textBox58.Text, out reading) || !float.TryParse(textBox57.Text, out standard))
+                return;
+            doarray[step] = reading;
+            stdarray[step++] = standard;
             if (type == ONE_POINT_TYPE)
             {
 
@@ -558,8 +563,8 @@ namespace ModbusRunner
             }
         }
         /// <summary>
-        /// Any reply is reported as success, and the session is then released through the shared
-        /// cleanup.
+        /// A reply with a true result is reported as success, and the session is then released
+        /// through the shared cleanup.
         /// </summary>
         private void resoiluserhandlere(bool result)
         {
@@ -571,7 +576,8 @@ namespace ModbusRunner
             }
             else
             {
-                textBox56.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox56.Text = "Set/Restore succeed!";
                 resoilusertimeout();
             }
         }
@@ -655,11 +661,11 @@ namespace ModbusRunner
             // The same method serves as both the expiry handler and the completion handler, so
             // timeout and success end the session identically.
             setbrushsession.expirehandler += new OutTimeHandler(setbruhandler);
+            // The brush time is parsed before the port is opened, so a parse failure leaves no
+            // opened session behind.
+            setbrushsession.Time = int.Parse(textBox7.Text);
             if (setbrushsession.create(port.Text))
             {
-                // The brush time is parsed after the port is opened. A parse failure therefore
-                // leaves an opened session that was never started.
-                setbrushsession.Time = int.Parse(textBox7.Text);
                 setbrushsession.sethandler += new StopSeqSessionHandler(setbruhandler);
                 setbrushsession.rawdatareporter += new RawDataReport(updatemessage);
                 setbrushsession.start();
@@ -722,18 +728,18 @@ namespace ModbusRunner
         #region " res chl cal user right bit "
         /// <summary>
         /// This writes the user k/b typed into textBox26/27 to selector 1. An unparsable entry
-        /// throws after the port is opened.
+        /// throws before the port is opened.
         /// </summary>
         private void button67_Click(object sender, EventArgs e)
         {
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox26.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox27.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 1;
-                setprobeusercalsession.Parak = float.Parse(textBox26.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox27.Text);
                 setprobeusercalsession.handler += new ResultHandler(resuserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -753,11 +759,11 @@ namespace ModbusRunner
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resturusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox28.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox29.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 2;
-                setprobeusercalsession.Parak = float.Parse(textBox28.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox29.Text);
                 setprobeusercalsession.handler += new ResultHandler(resturuserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -777,11 +783,11 @@ namespace ModbusRunner
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resctusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox30.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox31.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 3;
-                setprobeusercalsession.Parak = float.Parse(textBox30.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox31.Text);
                 setprobeusercalsession.handler += new ResultHandler(resctuserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -796,21 +802,21 @@ namespace ModbusRunner
         #endregion
         #region "res ph calibrate"
         /// <summary>
-        /// All six pH points are parsed from their text boxes before start. Any unparsable box
-        /// throws before the request is sent.
+        /// All six pH points are parsed from their text boxes before the port is opened. Any
+        /// unparsable box throws before the request is sent.
         /// </summary>
         private void button70_Click(object sender, EventArgs e)
         {
             setphcalsession = new SetphcalSession(slaveid);
             setphcalsession.expirehandler += new OutTimeHandler(escphtimeout);
+            setphcalsession.Firstp = float.Parse(textBox35.Text);
+            setphcalsession.Secondp = float.Parse(textBox36.Text);
+            setphcalsession.Thirdp = float.Parse(textBox37.Text);
+            setphcalsession.Forthp = float.Parse(textBox38.Text);
+            setphcalsession.Fifthp = float.Parse(textBox39.Text);
+            setphcalsession.Sixthp = float.Parse(textBox40.Text);
             if (setphcalsession.create(port.Text))
             {
-                setphcalsession.Firstp = float.Parse(textBox35.Text);
-                setphcalsession.Secondp = float.Parse(textBox36.Text);
-                setphcalsession.Thirdp = float.Parse(textBox37.Text);
-                setphcalsession.Forthp = float.Parse(textBox38.Text);
-                setphcalsession.Fifthp = float.Parse(textBox39.Text);
-                setphcalsession.Sixthp = float.Parse(textBox40.Text);
                 setphcalsession.handler += new ResultHandler(setphhandlere);
                 setphcalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setphcalsession.start();
@@ -823,7 +829,8 @@ namespace ModbusRunner
             }
         }
         /// <summary>
-        /// Any reply is reported as success. The session is then released on the UI thread.
+        /// A reply with a true result is reported as success. The session is then released on the
+        /// UI thread.
         /// </summary>
         void setphhandlere(bool result)
         {
@@ -836,7 +843,8 @@ namespace ModbusRunner
             else
             {
 
-                textBox8.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox8.Text = "Set/Restore succeed!";
                 if (null != setphcalsession)
                 {
                     setphcalsession.expirehandler -= new OutTimeHandler(escphtimeout);
@@ -858,11 +866,11 @@ namespace ModbusRunner
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resorpusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox47.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox48.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 5;
-                setprobeusercalsession.Parak = float.Parse(textBox47.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox48.Text);
                 setprobeusercalsession.handler += new ResultHandler(resorpuserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -885,11 +893,11 @@ namespace ModbusRunner
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(reschlusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox50.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox51.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 6;
-                setprobeusercalsession.Parak = float.Parse(textBox50.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox51.Text);
                 setprobeusercalsession.handler += new ResultHandler(reschluserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -910,11 +918,11 @@ namespace ModbusRunner
         {
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resoilusertimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox59.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox60.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 7;/*OIL*/
-                setprobeusercalsession.Parak = float.Parse(textBox59.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox60.Text);
                 setprobeusercalsession.handler += new ResultHandler(resoiluserhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();
@@ -1003,11 +1011,11 @@ namespace ModbusRunner
 
             setprobeusercalsession = new SetProbeUsercalSession(slaveid);
             setprobeusercalsession.expirehandler += new OutTimeHandler(resphkbtimeout);
+            setprobeusercalsession.Parak = float.Parse(textBox61.Text);
+            setprobeusercalsession.Parab = float.Parse(textBox62.Text);
             if (setprobeusercalsession.create(port.Text))
             {
                 setprobeusercalsession.Select = 4;
-                setprobeusercalsession.Parak = float.Parse(textBox61.Text);
-                setprobeusercalsession.Parab = float.Parse(textBox62.Text);
                 setprobeusercalsession.handler += new ResultHandler(resphkbhandlere);
                 setprobeusercalsession.rawdatareporter += new RawDataReport(updatemessage);
                 setprobeusercalsession.start();

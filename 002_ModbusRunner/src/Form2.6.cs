@@ -7,9 +7,8 @@ namespace ModbusRunner
     {
         private void resphkbhandlere(bool result)
         {
-            // The parameter is ignored: any result reply reports success, and only the timeout
-            // path reports failure.
-            resphkb(true);
+            // The reply reports its result; the timeout path reports failure as well.
+            resphkb(result);
             if (null != setprobeusercalsession)
             {
                 // Removing the same handlers that were added keeps a stale session from calling

@@ -46,8 +46,11 @@ namespace ModbusRunner
 		private void getphcaltimeout()
 		{
 			// An expiry of the live-reading session is treated as "keep polling" rather than a
-			// failure. The session is restarted, and it is only ended by an explicit teardown.
-			pHusercalprocesssession.restart();
+			// failure. The session is restarted, and it is only ended by an explicit teardown; the
+			// expiry runs on the guard thread, so the field is read once, as the UI may clear it.
+			pHUsercalProcessSession session = pHusercalprocesssession;
+			if(null!=session)
+				session.restart();
 		}
 		//###############################################//
 		private void getphparahandlere(float p1, float p2, float p3, float p4, float p5, float p6)
@@ -139,16 +142,22 @@ namespace ModbusRunner
 				// The value is shown with six decimals. button2 later parses this same text back
 				// as the reading for the calibration point.
 				this.textBox9.Text = string.Format("{0:f6}", data);
-				pHusercalprocesssession.restart();
+				// A reading queued before the final press or a zero status finds the session gone.
+				if(null!=pHusercalprocesssession)
+					pHusercalprocesssession.restart();
 			}
 		}
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			// Each press stores the reading for the pH currently prompted, then advances step: 4.00
-			// set by the start, then 6.86 and 9.18, set below after the matching prompt.
+			// set by the start, then 6.86 and 9.18, set below after the matching prompt. A press
+			// before the first reading, or with no temperature typed, stores nothing.
+			float reading, temperature;
+			if(!float.TryParse(this.textBox9.Text, out reading) || !float.TryParse(this.textBox10.Text, out temperature))
+				return;
 			pharray[step] = phvaluetemp;
-			earray[step] = float.Parse(this.textBox9.Text);
-			temparray[step++] = float.Parse(this.textBox10.Text);
+			earray[step] = reading;
+			temparray[step++] = temperature;
 			
 			// propmtcount counts presses of button2 and button3 together, so the third press of
 			// either one ends the sequence. A press of button3 moves the prompt along without
@@ -441,7 +450,10 @@ namespace ModbusRunner
 			}
 			else
 			{
-				this.textBox8.Text = "Calibration succeed!";
+				if(result)
+					this.textBox8.Text = "Calibration succeed!";
+				else
+					this.textBox8.Text = "k out of range!";
 
 				if(null!=calibrationphtwosession)
 				{				
@@ -509,7 +521,8 @@ namespace ModbusRunner
 			}
 			else
 			{
-				this.textBox8.Text = "Set/Restore succeed!";
+				if(result)
+					this.textBox8.Text = "Set/Restore succeed!";
 
 				if(null!=calibrationphresoresession)
 				{				
@@ -536,6 +549,8 @@ namespace ModbusRunner
 				this.textBox12.Text = "pls input real calib temp";
 				this.button8.Text = "Next";
 
+				// A read still pending on the shared field is released first, or its port stays open.
+				getpt1000timeout();
 				getallvaluesession = new GetallvalueSession(slaveid);
 				getallvaluesession.expirehandler += getpt1000timeout;
 					
@@ -558,13 +573,14 @@ namespace ModbusRunner
 			{
 				calibrationpt1000session = new Calibrationpt1000Session(slaveid);
 				calibrationpt1000session.expirehandler += pt1000calsessiontimeout;
+				// float.Parse throws if the typed temperature is empty or not a number; it runs
+				// before create, so no port is left open.
+				calibrationpt1000session.Caltemp = float.Parse(this.textBox13.Text);
 					
 				if(calibrationpt1000session.create(port.Text))
 				{
 					calibrationpt1000session.gethandler += pt1000calsessionhandler;
 					calibrationpt1000session.rawdatareporter += updatemessage;
-					// float.Parse throws if the typed temperature is empty or not a number.
-					calibrationpt1000session.Caltemp = float.Parse(this.textBox13.Text);
 					// If the first press's resistance read had not completed, resdata still holds
 					// its previous value.
 					calibrationpt1000session.Realres = resdata;
@@ -655,7 +671,8 @@ namespace ModbusRunner
 			}
 			else
 			{
-				this.textBox12.Text = "Calibration succeed!";
+				if(result)
+					this.textBox12.Text = "Calibration succeed!";
 				pt1000count = 0;
 				this.button8.Text = "Start";
 				this.textBox13.Enabled = false;
@@ -774,7 +791,8 @@ namespace ModbusRunner
 			}
 			else
 			{
-				this.textBox12.Text = "Succeed!";
+				if(result)
+					this.textBox12.Text = "Succeed!";
 
 				if(null!=restorept1000session)
 				{				
@@ -911,6 +929,7 @@ namespace ModbusRunner
 		/// </summary>
 		private void button7_Click(object sender, System.EventArgs e)
 		{
+			getpt1000timeout();
 			getallvaluesession = new GetallvalueSession(slaveid);
 			getallvaluesession.expirehandler += getpt1000timeout;
 					
@@ -932,11 +951,12 @@ namespace ModbusRunner
 
 		/// <summary>
 		/// Select 9 asks the shared read-all session for humidity. It shares the getallvaluesession
-		/// field with the resistance reads, so starting one while another is pending replaces the
-		/// reference.
+		/// field with the resistance reads, so one still pending is released before the field is
+		/// replaced.
 		/// </summary>
 		private void button15_Click(object sender, System.EventArgs e)
 		{
+			getHumtimeout();
 			getallvaluesession = new GetallvalueSession(slaveid);
 			getallvaluesession.expirehandler += getHumtimeout;
 					

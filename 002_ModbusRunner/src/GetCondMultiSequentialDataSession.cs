@@ -44,7 +44,10 @@ namespace ModbusRunner
 
         public void restart()
         {
-            // The delay runs off the caller's thread so start and restart return at once.
+            // The delay runs off the caller's thread so start and restart return at once; a delay
+            // still pending from an earlier call is aborted, so stop can end every one.
+            if (null != delaythread)
+                delaythread.Abort();
             delaythread = new System.Threading.Thread(() => { System.Threading.Thread.Sleep(delay); if (null != stack) { stack.secondactive(); } });
             delaythread.Start();
         }

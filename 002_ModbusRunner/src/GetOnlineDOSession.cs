@@ -17,12 +17,18 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// Removes only the ph-stage handler; if the chain is at another stage, that handler stays
-        /// subscribed.
+        /// Removes the handler of every stage, whichever one the chain is at.
         /// </summary>
         public void stop()
         {        
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlerdo);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlertur);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlerct);
             stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlerph);           
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlerorp);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlerchl);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandleroil);
             if (null != delaythread)
             {
                 delaythread.Abort();

@@ -31,7 +31,7 @@ namespace ModbusRunner
         /// </summary>
         private void getprobepressurehandler(int res, float temp)
         {
-            if (null != gethandler)
+            if (0 == res && null != gethandler)
             {
                 gethandler(temp);
             }

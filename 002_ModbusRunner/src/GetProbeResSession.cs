@@ -26,11 +26,11 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// re carries the result code and is not checked.
+        /// re carries the result code; only a read with 0 is forwarded.
         /// </summary>
         private void getreshandler(int re,float res)
         {
-            if (null != gethandler)
+            if (0 == re && null != gethandler)
             {
                 gethandler(res);
             }

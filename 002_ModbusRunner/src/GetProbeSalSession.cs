@@ -26,11 +26,11 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// The result code is ignored, so a failed read still forwards its value.
+        /// Only a read with result code 0 forwards its value.
         /// </summary>
         private void getprobepressurehandler(int res, float temp)
         {
-            if (null != gethandler)
+            if (0 == res && null != gethandler)
             {
                 gethandler(temp);
             }

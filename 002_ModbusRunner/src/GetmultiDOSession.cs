@@ -54,10 +54,6 @@ namespace ModbusRunner
                 Thread.Sleep(delay);
                 if (null != stack)
                 {
-                    // Forces address 1 on the shared stack before every request, whatever slave id
-                    // this session was built with.
-                    stack.Slaveaddr = 1;
-
                     // select is sent unchanged; its meaning is decided by the stack.
                     stack.getonlineDO(select);
                 }

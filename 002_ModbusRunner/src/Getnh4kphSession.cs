@@ -40,6 +40,7 @@ namespace ModbusRunner
         public void stop()
         {
             stack.responsehandler.getsequentialdatahandler -= new Modbus.ModbusGetSequentialDataResponseHandler(getsequentialdatahandler);
+            stack.responsehandler.getsequentialdatahandler -= new Modbus.ModbusGetSequentialDataResponseHandler(getsequentialdatahandler1);
             stack.responsehandler.getprobepressurehandler -= new Modbus.ModbusGetSingleResponseHandler(getprobepressurehandler);
             if (null != delaythread)
             {

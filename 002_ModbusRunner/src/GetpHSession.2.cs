@@ -77,7 +77,7 @@ namespace ModbusRunner
                 stack.getprobepressure();
             }
             else
-                stack.getsequentialdatapH(1);
+                stack.getsequentialdatapH(select);
         }
         private void getprobepressurehandler(int result, float data)
         {

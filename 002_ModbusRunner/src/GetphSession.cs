@@ -18,6 +18,8 @@ namespace ModbusRunner
 
         public void stop()
         {
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getonlinedatahandlertemp);
             if (null != delaythread)
             {
                 delaythread.Abort();
@@ -69,7 +71,7 @@ namespace ModbusRunner
             stack.responsehandler.getonlinedatahandler += new ModbusGetTemperatureResponseHandler(getonlinedatahandlertemp);
         }
         /// <summary>
-        /// Stays subscribed after reporting; stop does not remove it.
+        /// Stays subscribed after reporting, until stop removes it.
         /// </summary>
         private void getonlinedatahandlertemp(float data, int result)
         {

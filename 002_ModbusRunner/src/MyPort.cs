@@ -83,11 +83,12 @@ namespace ModbusRunner
 
                 try
                 {
-                    comm.Read(data, 0, count);
+                    count = comm.Read(data, 0, count);
                 }
                 catch (Exception e)
                 {
                     Report(e.ToString());
+                    return;
                 }
 
                 if (null != Reader)

@@ -52,16 +52,16 @@ namespace ModbusRunner
         {
             restorept1000session = new Restorept1000Session(slaveid);
             restorept1000session.expirehandler += new OutTimeHandler(restorept1000sessiontimeout);
+            // float.Parse throws here on a non-numeric box. This happens before create, so no port
+            // is left open.
+            restorept1000session.Pk = float.Parse(textBox41.Text);
+            restorept1000session.Pb = float.Parse(textBox42.Text);
             // If the port cannot be opened, the handler is detached and the session discarded,
             // leaving the field null as before.
             if (restorept1000session.create(port.Text))
             {
                 restorept1000session.gethandler += new ResultHandler(restorept1000sessionhandler);
                 restorept1000session.rawdatareporter += new RawDataReport(updatemessage);
-                // float.Parse throws here on a non-numeric box. This happens after create has
-                // already succeeded.
-                restorept1000session.Pk = float.Parse(textBox41.Text);
-                restorept1000session.Pb = float.Parse(textBox42.Text);
                 restorept1000session.start();
             }
             else
@@ -130,8 +130,10 @@ namespace ModbusRunner
             {
                 textBox46.Text = string.Format("{0:f6}", orp);
                 // Every reading re-arms the session, so the live value keeps updating until the
-                // step button or abort tears the session down.
-                probeusercalprocesssession.restart();
+                // step button or abort tears the session down; a reading queued before that finds
+                // no session.
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
 
@@ -226,13 +228,16 @@ namespace ModbusRunner
         /// </summary>
         private void button47_Click(object sender, EventArgs e)
         {
-            // float.Parse uses the current culture and throws on empty or non-numeric text. Slot
-            // step holds the pair for the current point: slot 0 for the first solution and slot 1
-            // for the second.
-            doarray[step] = float.Parse(textBox46.Text);
+            // Both boxes are parsed in the current culture first: empty or non-numeric text stores
+            // nothing and leaves step where it was. Slot step holds the pair for the current
+            // point: slot 0 for the first solution and slot 1 for the second.
+            float reading, standard;
+            if (!float.TryParse(textBox46.Text, out reading) || !float.TryParse(textBox49.Text, out standard))
+                return;
+            doarray[step] = reading;
             // The post-increment means step counts the points captured so far. A one-point run
             // finishes at 1, and a two-point run prompts at 1 and calibrates at 2.
-            stdarray[step++] = float.Parse(textBox49.Text);
+            stdarray[step++] = standard;
             if (type == ONE_POINT_TYPE)
             {
 
@@ -332,7 +337,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(caliborponetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calorponehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calorponehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -361,7 +366,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(caliborponetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calorponehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calorponehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -383,7 +388,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(caliborptwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calorptwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calorptwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -408,7 +413,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(caliborptwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calorptwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calorptwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -484,8 +489,8 @@ namespace ModbusRunner
             }
             else
             {
-                // Any result reaches the success text, because result is not checked here.
-                textBox45.Text = "Set/Restore succeed!";
+                if (result)
+                    textBox45.Text = "Set/Restore succeed!";
                 // The timeout routine is reused as cleanup after the reply.
                 resorpusertimeout();
             }
@@ -641,7 +646,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
                 probeusercalprocesssession.getvalhandler -= new GetTemperatureSessionHandler(getchlhandlere);
                 probeusercalprocesssession.gethandler -= new GetSequentialDataSessionHandler(getusercalhandlere);
-                probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getorpstthandler);
+                probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getchlstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
                 probeusercalprocesssession.destory();
@@ -660,8 +665,9 @@ namespace ModbusRunner
             {
                 textBox54.Text = string.Format("{0:f6}", chl);
                 // The session is restarted after each reading so that polling continues for as
-                // long as the calibration dialog is active.
-                probeusercalprocesssession.restart();
+                // long as the calibration dialog is active, and not after its teardown.
+                if (null != probeusercalprocesssession)
+                    probeusercalprocesssession.restart();
             }
         }
 
@@ -723,13 +729,16 @@ namespace ModbusRunner
             else if (tamperature < 29f) v = 74.1f;
             else v = 72.6f;
             // The probe reading and its standard share the index step, and step is only advanced
-            // after both parses succeed. A non-numeric entry throws here and leaves step where it
-            // was, so the same point is captured again on the next press.
-            doarray[step] = float.Parse(textBox54.Text);
+            // after both parses succeed. A non-numeric entry stores nothing and leaves step where
+            // it was, so the same point is captured again on the next press.
+            float reading, standard;
+            if (!float.TryParse(textBox54.Text, out reading) || !float.TryParse(textBox53.Text, out standard))
+                return;
+            doarray[step] = reading;
             // The typed value is scaled by 4 * v / 500 * 1000. For example, an entry of 10 at a
             // tamperature of 20 gives v = 82 and a standard of 10 * 4 * 82 / 500 * 1000 = 6560.
             // The probe reading is stored unscaled.
-            stdarray[step++] = (float.Parse(textBox53.Text) * 4.0f * v / 500.0f) * 1000.0f;
+            stdarray[step++] = (standard * 4.0f * v / 500.0f) * 1000.0f;
             if (type == ONE_POINT_TYPE)
             {
 
@@ -826,7 +835,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibchlonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calchlonehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calchlonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -852,7 +861,7 @@ namespace ModbusRunner
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibchlonetimeout);
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibrateonesession.resulthandler += new ResultHandler(calorponehandlere);
+                    calibrateonesession.resulthandler -= new ResultHandler(calchlonehandlere);
                     calibrateonesession.stop();
                     calibrateonesession.destory();
                     calibrateonesession = null;
@@ -874,7 +883,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibchltwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calchltwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calchltwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -899,7 +908,7 @@ namespace ModbusRunner
                 {
                     calibratetwosession.expirehandler -= new OutTimeHandler(calibchltwotimeout);
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
-                    calibratetwosession.resulthandler += new ResultHandler(calchltwohandlere);
+                    calibratetwosession.resulthandler -= new ResultHandler(calchltwohandlere);
                     calibratetwosession.stop();
                     calibratetwosession.destory();
                     calibratetwosession = null;
@@ -972,8 +981,9 @@ namespace ModbusRunner
             }
             else
             {
-                // The text is the same whatever result says. The session is then released.
-                textBox52.Text = "Set/Restore succeed!";
+                // Success is shown only when result says so. The session is then released.
+                if (result)
+                    textBox52.Text = "Set/Restore succeed!";
                 reschlusertimeout();
             }
 

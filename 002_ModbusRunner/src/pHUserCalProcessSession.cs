@@ -45,14 +45,15 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// getonlinedatahandler may be swapped for getonlinedatahandlertemp at this point. Only the
-        /// one currently attached is actually removed.
+        /// getonlinedatahandler may be swapped for getonlinedatahandlertemp at this point, so both
+        /// are removed.
         /// </summary>
         public void stop()
         {
             stack.responsehandler.getprostthandler -= getProbestthandler;
             stack.responsehandler.getpHcalresponseHandler -= getProbeparahandler;
             stack.responsehandler.getonlinedatahandler -= getonlinedatahandler;
+            stack.responsehandler.getonlinedatahandler -= getonlinedatahandlertemp;
             if (null != delaythread)
             {
                 delaythread.Abort();

@@ -74,6 +74,12 @@ namespace ModbusRunner.Tests
         {
             using (Bench bench = Started(g, g.One, "8"))
             {
+                // a standard that is no number stores no point
+                if (g.Standard != null)
+                {
+                    bench.Type(g.Standard, "x");
+                    bench.Press(g.Capture);
+                }
                 // DO's standard is 100 %, read as 1.0: a reading of 0.8 gives the same k as 10/8
                 Capture(bench, g, g == DO ? "0.8" : "8", g.Ten);
                 Assert.Equal("Calibration succeed!", bench.Wait(g.Status, "Calibration succeed!"));
@@ -144,8 +150,12 @@ namespace ModbusRunner.Tests
         [Fact]
         public void ConductivityOnePointAtTheThirdPrompt()
         {
-            using (Bench bench = Started(CT, CT.One, "1"))
+            using (Bench bench = new Bench(Probe(CT) + "=1", CT.Channel + "=1"))
             {
+                bench.Press(CT.One);
+                // a capture before the first reading is shown stores no point
+                bench.Press(CT.Capture);
+                Live(bench, CT, "1");
                 bench.Press("button31");
                 bench.Press("button31");
                 Assert.Equal("pls put into  1.413mS/cm  solution.", bench.Box(CT.Status).Text);

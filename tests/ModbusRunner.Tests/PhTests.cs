@@ -44,6 +44,11 @@ namespace ModbusRunner.Tests
         {
             using (Bench bench = Started("button5"))
             {
+                // a press with no temperature typed stores no point
+                bench.Type("textBox10", "");
+                bench.Press("button2");
+                Assert.Equal("pls put into  ph4.00  solution", bench.Box("textBox8").Text);
+                bench.Type("textBox10", "25");
                 Capture(bench, "button2", "177");
                 Assert.Equal("pls put into  ph6.86  solution", bench.Box("textBox8").Text);
                 Capture(bench, "button2", "0");

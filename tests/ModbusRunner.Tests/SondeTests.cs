@@ -22,10 +22,12 @@ namespace ModbusRunner.Tests
         }
 
         [Fact]
-        public void EmptyTimeBoxSendsNothing()
+        public void EmptyOrShortTimeBoxSendsNothing()
         {
             using (Bench bench = new Bench())
             {
+                bench.Press("button39");
+                bench.Type("textBox32", "26.12.14");
                 bench.Press("button39");
                 bench.Pump(500);
                 Assert.Equal("", bench.Box("txtmessage").Text);
