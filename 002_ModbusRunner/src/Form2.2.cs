@@ -611,9 +611,7 @@ namespace ModbusRunner
 
         private void setuserturtimeout()
         {
-            ProbeUsercalProcessSession session = probeusercalprocesssession;
-            if (null != session)
-                session.restart();
+            setusertimeout();
         }
         /// <summary>
         /// Shows the live turbidity reading that the capture press parses, six decimals.

@@ -57,14 +57,11 @@ namespace ModbusRunner
 
         /// <summary>
         /// Runs when the polling session expires. Restarting it keeps the session polling until it
-        /// is explicitly stopped. It runs on the guard thread, so the field is read once: the UI
-        /// thread may clear it meanwhile.
+        /// is explicitly stopped.
         /// </summary>
         private void setusercttimeout()
         {
-            ProbeUsercalProcessSession session = probeusercalprocesssession;
-            if (null != session)
-                session.restart();
+            setusertimeout();
         }
         /// <summary>
         /// Shows each conductivity reading with six decimals. That text is what button30 later
