@@ -35,7 +35,7 @@ namespace Modbus
     public delegate void ModbusSetActiveResponseHandler();
     public delegate void RawDataHandler(byte[] rawdata);
     public delegate void ErrorHandler(string message);
-    public delegate void SeneralHandler(byte[] data);
+    public delegate void DataHandler(byte[] data);
     public delegate void ModbusGetDissolveOxygeneHandler(byte selected);
     public delegate void ModbusGetRevisionHandler();
     public delegate void ModbusGetIDSNHandler();

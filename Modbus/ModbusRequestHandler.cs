@@ -1,3 +1,5 @@
+using ModbusRunner;
+
 namespace Modbus
 {
     /// <summary>
@@ -18,17 +20,17 @@ namespace Modbus
         /// Both tables have 53 entries, so object bytes 0 to 52 are valid. The write table has no
         /// entries yet, so a 0x10 command is silently ignored.
         /// </summary>
-        private SeneralHandler[] gethandlertable = new SeneralHandler[53];
-        private SeneralHandler[] sethandlertable = new SeneralHandler[53];
+        private DataHandler[] gethandlertable = new DataHandler[53];
+        private DataHandler[] sethandlertable = new DataHandler[53];
 
         public ModbusRequestHandler()
         {
-            gethandlertable[7] = gethwsw;
+            gethandlertable[(int)ModbusFunctions.GETHWSW] = gethwsw;
             gethandlertable[8] = gettemperature;
             gethandlertable[36] = getprobepressure;
             gethandlertable[18] = getdissolveoxygen;
             gethandlertable[37] = getsequentialdata;
-            gethandlertable[9] = getidsn;
+            gethandlertable[(int)ModbusFunctions.GETIDSN] = getidsn;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Modbus
 
         //根据id代号处理数据
         private GeneralHandler[] gethandlertable = new GeneralHandler[53];
-        private SeneralHandler[] sethandlertable = new SeneralHandler[53];
+        private DataHandler[] sethandlertable = new DataHandler[53];
         /// <summary>
         /// Fills both dispatch tables. Each slot is a multicast delegate built with +=, so
         /// registering twice on one slot runs both handlers in order rather than replacing the
@@ -112,20 +112,20 @@ namespace Modbus
             {
                 // An empty slot means no decoder is registered for that register, and the reply is
                 // ignored.
-                if (null != gethandlertable[(int)ob])
+                if (null != gethandlertable[ob])
                 {
-                    gethandlertable[(int)ob](result, data);
+                    gethandlertable[ob](result, data);
                 }
             }
             else if (16 == op)
             {
                 // Write replies go to a different table than reads, so one register can decode its
                 // read reply and acknowledge its write differently.
-                if (null != sethandlertable[(int)ob])
+                if (null != sethandlertable[ob])
                 {
                     // Write decoders get only the payload. Read decoders also get result, which
                     // several of them pass on to the caller.
-                    sethandlertable[(int)ob](data);
+                    sethandlertable[ob](data);
                 }
             }
             else
@@ -157,16 +157,16 @@ namespace Modbus
         }
         private void getdissolveoxygen(int result, byte[] data)
         {
-            float temperature = ModbusStruct.GetDataDO(data);
+            float dissolveoxygen = ModbusStruct.GetDataDO(data);
             if(null != getdissolveoxygenhandler)
-                getdissolveoxygenhandler(result, temperature);
+                getdissolveoxygenhandler(result, dissolveoxygen);
         }
         private void getbrutimedata(int result, byte[] data)
         {
             // The brush time is built as an int from the bytes starting at offset 0.
-            int temperature = ModbusStruct.combineByteToIntBig(data, 0);
+            int time = ModbusStruct.combineByteToIntBig(data, 0);
             if(null != getbrutimehandle)
-                getbrutimehandle(result, temperature);
+                getbrutimehandle(result, time);
         }
         private void getsequentialdata(int result, byte[] data)
         {

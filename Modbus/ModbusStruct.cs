@@ -186,7 +186,7 @@ namespace Modbus
         {
             return Package(buffer, command, WRITE, ModbusFunctions.PHCALPARA, Floats(para1, para2, para3, para4, para5, para6), slaveaddr);
         }
-        public static int PackageGetpHUsercal(byte[] buffer, byte[] command, byte slaveaddr)
+        public static int PackageGetpHcal(byte[] buffer, byte[] command, byte slaveaddr)
         {
             return Package(buffer, command, READ, ModbusFunctions.PHCALPARA, new byte[0], slaveaddr);
         }
@@ -220,7 +220,7 @@ namespace Modbus
         {
             return Package(buffer, command, READ, ModbusFunctions.GETIDSN, new byte[0], slaveaddr);
         }
-        public static int PackageGetONLINIDSN(byte[] buffer, byte[] command, byte slaveaddr)
+        public static int PackageGetOnlineIDSN(byte[] buffer, byte[] command, byte slaveaddr)
         {
             return PackageGetIDSN(buffer, command, slaveaddr);
         }

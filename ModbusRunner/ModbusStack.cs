@@ -79,16 +79,16 @@ namespace ModbusRunner
             // it being overwritten by the next frame.
             byte[] data = new byte[512];
             byte[] command = new byte[3];
-            int operfunction = 0;
+            int result = 0;
 
             if (isMaster)
             {
-                operfunction = ModbusStruct.SlavePackageCommandDown(rbuf_len, rbuf, command, data);
-                responsehandler.handle(operfunction, command[0], command[1], data);
+                result = ModbusStruct.SlavePackageCommandDown(rbuf_len, rbuf, command, data);
+                responsehandler.handle(result, command[0], command[1], data);
             }
             else
             {
-                operfunction = ModbusStruct.MasterPackageCommandDown(rbuf_len,rbuf, command, data);
+                result = ModbusStruct.MasterPackageCommandDown(rbuf_len,rbuf, command, data);
                 requesthandler.handle(command[0], command[1], data);
             }
 
@@ -150,7 +150,7 @@ namespace ModbusRunner
         public void FlowDataReader(object sender, byte[] data, int data_len)
         {
             int len = 0;
-            int operfunction = 0;
+            int packagelen = 0;
 
             // Until a head is found, leading bytes that differ from slaveaddr are skipped. Once
             // hasHead is set this loop does not run and len stays 0, so later chunks are copied
@@ -176,17 +176,17 @@ namespace ModbusRunner
 
             if (isMaster)
             {
-                operfunction = ModbusStruct.getSlavePackageLen(rbuf, in_buf_index);
+                packagelen = ModbusStruct.getSlavePackageLen(rbuf, in_buf_index);
             }
             else
             {
-                operfunction = ModbusStruct.getMasterPackageLen(rbuf, in_buf_index);
+                packagelen = ModbusStruct.getMasterPackageLen(rbuf, in_buf_index);
             }
 
             // Fires as soon as the buffered count reaches the length the frame parser reports, so
             // the parser's return value must never be smaller than what a partial frame needs, or
             // a half-received frame gets dispatched.
-            if (operfunction <= in_buf_index)
+            if (packagelen <= in_buf_index)
             {
                 hasHead = false;
                 // The timeout guard is cancelled before dispatch, so a reply that arrives within
@@ -242,13 +242,13 @@ namespace ModbusRunner
             send(wbuffer, offset);
         }
 
-        public void sebruactive()
+        public void setbruactive()
         {
             int offset = ModbusStruct.PackageSetBruActive(wbuffer, wcommand, slaveaddr);
             send(wbuffer, offset);
         }
 
-        public void sebruatime(int time)
+        public void setbrutime(int time)
         {
             int offset = ModbusStruct.PackageSetBrutime(wbuffer, wcommand, time, slaveaddr);
             send(wbuffer, offset);
@@ -300,7 +300,7 @@ namespace ModbusRunner
         }
         public void getpHcal()
         {
-            int offset = ModbusStruct.PackageGetpHUsercal(wbuffer, wcommand, slaveaddr);
+            int offset = ModbusStruct.PackageGetpHcal(wbuffer, wcommand, slaveaddr);
             send(wbuffer, offset);
         }
 
@@ -344,7 +344,7 @@ namespace ModbusRunner
         }
         public void getonlineidsn()
         {
-            int offset = ModbusStruct.PackageGetONLINIDSN(wbuffer, wcommand,  slaveaddr);
+            int offset = ModbusStruct.PackageGetOnlineIDSN(wbuffer, wcommand,  slaveaddr);
             send(wbuffer, offset);
         }
         public void setslaveid(byte probeaddr)

@@ -29,7 +29,7 @@ namespace ModbusRunner
             stack.responsehandler.setbrutimehandle += new Modbus.ModbusSetPressureResponseHandler(setprobepressurehandler);
             // The acknowledgement arrives on setbrutimehandle, a separate event from the other
             // writes.
-            stack.sebruatime(time);
+            stack.setbrutime(time);
         }
 
         public void stop()

@@ -20,7 +20,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setwipperhandler);
-            stack.sebruatime(time);
+            stack.setbrutime(time);
         }
 
         public void stop()

@@ -13,7 +13,7 @@ namespace ModbusRunner
         public void start()
         {
             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(stwipperhandler);
-            stack.sebruactive();
+            stack.setbruactive();
         }
 
         public void stop()

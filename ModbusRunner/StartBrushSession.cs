@@ -18,7 +18,7 @@ namespace ModbusRunner
         {
             // Subscribing first ensures the acknowledgement is not missed.
             stack.responsehandler.setactivehandler += new Modbus.ModbusSetActiveResponseHandler(conacthandler); 
-            stack.sebruactive();
+            stack.setbruactive();
         }
         public void stop()
         {
