@@ -51,7 +51,7 @@ namespace ModbusRunner
             {
                 // Any non-zero status shows the current prompt, so the prompt text is refreshed on
                 // every status report.
-                textBox24.Text = prmopt1;
+                textBox24.Text = prompt1;
             }
         }
 
@@ -99,8 +99,8 @@ namespace ModbusRunner
             // The counters and the reference value are reset, so a new run never reuses pairs from
             // an earlier run.
             step = 0;
-            propmtcount = 0;
-            prmopt1 = "pls put into  0uS/cm  solution.";
+            promptcount = 0;
+            prompt1 = "pls put into  0uS/cm  solution.";
             ctvaluetemp = 0.0f;
             type = TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
@@ -140,28 +140,28 @@ namespace ModbusRunner
             if (!float.TryParse(textBox25.Text, out reading))
                 return;
             pharray[step] = ctvaluetemp;
-            // step counts only the points actually captured, while propmtcount counts the prompts
+            // step counts only the points actually captured, while promptcount counts the prompts
             // shown. They diverge when button31 skips a prompt, and the point-count checks further
-            // down compare step, not propmtcount.
+            // down compare step, not promptcount.
             earray[step++] = reading;
-            if (propmtcount == 0)
+            if (promptcount == 0)
             {
                 // The reference value set here is stored by the next press, so each prompt's value
                 // is paired with the reading taken after the operator moves the probe.
                 textBox24.Text = "pls put into  84uS/cm  solution";
                 ctvaluetemp = 0.084f;
             }
-            if (propmtcount == 1)
+            if (promptcount == 1)
             {
                 textBox24.Text = "pls put into  1.413mS/cm  solution";
                 ctvaluetemp = 1.413f;
             }
-            else if (propmtcount == 2)
+            else if (promptcount == 2)
             {
                 textBox24.Text = "pls put into  12.88mS/cm  solution";
                 ctvaluetemp = 12.88f;
             }
-            else if (propmtcount == 3)
+            else if (promptcount == 3)
             {
                 button28.Enabled = true;
                 button29.Enabled = true;
@@ -280,9 +280,9 @@ namespace ModbusRunner
                     }
                 }
             }
-            // propmtcount advances on every press, including the final one, so the prompt sequence
+            // promptcount advances on every press, including the final one, so the prompt sequence
             // runs 0 to 3 and then ends the procedure.
-            propmtcount++;
+            promptcount++;
         }
 
         /// <summary>
@@ -292,22 +292,22 @@ namespace ModbusRunner
         /// </summary>
         private void button31_Click(object sender, EventArgs e)
         {
-            if (propmtcount == 0)
+            if (promptcount == 0)
             {
                 textBox24.Text = "pls put into  84uS/cm  solution.";
                 ctvaluetemp = 0.084f;
             }
-            if (propmtcount == 1)
+            if (promptcount == 1)
             {
                 textBox24.Text = "pls put into  1.413mS/cm  solution.";
                 ctvaluetemp = 1.413f;
             }
-            else if (propmtcount == 2)
+            else if (promptcount == 2)
             {
                 textBox24.Text = "pls put into  12.88mS/cm  solution.";
                 ctvaluetemp = 12.88f;
             }
-            else if (propmtcount == 3)
+            else if (promptcount == 3)
             {
                 button28.Enabled = true;
                 button29.Enabled = true;
@@ -374,7 +374,7 @@ namespace ModbusRunner
                     }
                 }
             }
-            propmtcount++;
+            promptcount++;
         }
 
         /// <summary>

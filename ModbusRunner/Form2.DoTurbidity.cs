@@ -56,9 +56,9 @@ namespace ModbusRunner
                     // Any nonzero status shows the first prompt of the chosen run type; a
                     // zero-point type shows nothing here.
                     if (type == Form2.ONE_POINT_TYPE)
-                        textBox18.Text = prmopt1;
+                        textBox18.Text = prompt1;
                     else if (type == Form2.TWO_POINT_TYPE)
-                        textBox18.Text = prmopt2;
+                        textBox18.Text = prompt2;
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace ModbusRunner
                 // After the first capture of a two-point run only the prompt changes; the session
                 // keeps streaming so the second point can be read.
                 if (step == 1)
-                    textBox18.Text = prmopt1;
+                    textBox18.Text = prompt1;
                 else if (step == 2)
                 {
                     button18.Enabled = true;
@@ -312,8 +312,8 @@ namespace ModbusRunner
             button16.Enabled = true;
             button17.Enabled = true;
             step = 0;
-            prmopt1 = "Pls put into 100%  solution.";
-            prmopt2 = "Pls put into 0%  solution.";
+            prompt1 = "Pls put into 100%  solution.";
+            prompt2 = "Pls put into 0%  solution.";
             type = Form2.TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setusertimeout);
@@ -464,8 +464,8 @@ namespace ModbusRunner
             button25.Enabled = true;
             button26.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input first cal solution:";
-            prmopt2 = "Pls input second cal solution:";
+            prompt1 = "Pls input first cal solution:";
+            prompt2 = "Pls input second cal solution:";
             type = Form2.ONE_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setuserturtimeout);
@@ -501,7 +501,7 @@ namespace ModbusRunner
             button25.Enabled = true;
             button26.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input 0NTU solution.";
+            prompt1 = "Pls input 0NTU solution.";
             textBox23.Text = "0";
             type = Form2.ZERO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
@@ -537,8 +537,8 @@ namespace ModbusRunner
             button25.Enabled = true;
             button26.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input first cal solution.";
-            prmopt2 = "Pls input second cal solution.";
+            prompt1 = "Pls input first cal solution.";
+            prompt2 = "Pls input second cal solution.";
             type = Form2.TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setuserturtimeout);
@@ -604,7 +604,7 @@ namespace ModbusRunner
                 }
                 else
                 {
-                    textBox21.Text = prmopt1;
+                    textBox21.Text = prompt1;
                 }
             }
         }
@@ -676,7 +676,7 @@ namespace ModbusRunner
             else if (type == Form2.TWO_POINT_TYPE)
             {
                 if (step == 1)
-                    textBox21.Text = prmopt2;
+                    textBox21.Text = prompt2;
                 else if (step == 2)
                 {
                     button22.Enabled = true;
@@ -969,7 +969,7 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// Conductivity zero step: propmtcount and ctvaluetemp are reset before the live session
+        /// Conductivity zero step: promptcount and ctvaluetemp are reset before the live session
         /// starts on channel 3.
         /// </summary>
         private void button28_Click(object sender, EventArgs e)
@@ -982,8 +982,8 @@ namespace ModbusRunner
             button31.Enabled = true;
             button32.Enabled = true;
             step = 0;
-            propmtcount = 0;
-            prmopt1 = "pls put into  0uS/cm  solution.";
+            promptcount = 0;
+            prompt1 = "pls put into  0uS/cm  solution.";
             ctvaluetemp = 0.001f;
             type = Form2.ONE_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);

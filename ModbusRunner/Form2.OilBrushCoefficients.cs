@@ -168,8 +168,8 @@ namespace ModbusRunner
             // Resetting step is required on every new run. Otherwise a previous aborted run would
             // write past the points already taken.
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             // ONE_POINT_TYPE makes button61 finish after a single captured point. step starts at 0
             // so the first capture lands in index 0.
             type = ONE_POINT_TYPE;
@@ -221,7 +221,7 @@ namespace ModbusRunner
             }
             else
             {
-                textBox56.Text = prmopt1;
+                textBox56.Text = prompt1;
             }
         }
 
@@ -272,8 +272,8 @@ namespace ModbusRunner
             button61.Enabled = true;
             button62.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             // Same setup as the one-point start except for TWO_POINT_TYPE, which makes button61
             // wait for two captured points before calibrating.
             type = TWO_POINT_TYPE;
@@ -351,7 +351,7 @@ namespace ModbusRunner
                 // (step becomes 2). Further presses are blocked because button61 is disabled at
                 // that point.
                 if (step == 1)
-                    textBox56.Text = prmopt2;
+                    textBox56.Text = prompt2;
                 else if (step == 2)
                 {
                     button59.Enabled = true;

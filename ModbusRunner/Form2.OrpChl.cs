@@ -88,8 +88,8 @@ namespace ModbusRunner
             // The step count and prompts are reset for every new run, so leftovers from an earlier
             // run never index into the arrays.
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             // type decides whether button47 calibrates after one point or waits for a second.
             type = ONE_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
@@ -164,7 +164,7 @@ namespace ModbusRunner
             }
             else
             {
-                textBox45.Text = prmopt1;
+                textBox45.Text = prompt1;
             }
         }
 
@@ -200,8 +200,8 @@ namespace ModbusRunner
             button47.Enabled = true;
             button48.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             type = TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setuserturtimeout);
@@ -278,7 +278,7 @@ namespace ModbusRunner
                 // After the first point only the prompt changes. The polling session stays open
                 // for the second solution.
                 if (step == 1)
-                    textBox45.Text = prmopt2;
+                    textBox45.Text = prompt2;
                 else if (step == 2)
                 {
                     button45.Enabled = true;
@@ -584,8 +584,8 @@ namespace ModbusRunner
             button54.Enabled = true;
             button55.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             type = ONE_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setuserturtimeout);
@@ -632,7 +632,7 @@ namespace ModbusRunner
             }
             else
             {
-                textBox52.Text = prmopt1;
+                textBox52.Text = prompt1;
             }
         }
 
@@ -683,8 +683,8 @@ namespace ModbusRunner
             button54.Enabled = true;
             button55.Enabled = true;
             step = 0;
-            prmopt1 = "Pls input 1st cal solut.";
-            prmopt2 = "Pls input 2nd cal solut.";
+            prompt1 = "Pls input 1st cal solut.";
+            prompt2 = "Pls input 2nd cal solut.";
             type = TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setuserturtimeout);
@@ -707,26 +707,26 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// The standard is computed from the typed value and tamperature instead of being used
+        /// The standard is computed from the typed value and temperature instead of being used
         /// directly as in the ORP path.
         /// </summary>
         private void button54_Click(object sender, EventArgs e)
         {
             float v = 0f;
-            // The factor v comes from the band that tamperature falls in, checked from lowest to
+            // The factor v comes from the band that temperature falls in, checked from lowest to
             // highest. Each limit is an exclusive upper bound, so exactly 11 falls into the "< 13"
             // band (95.1). Anything from 29 upward gets 72.6.
-            if (tamperature < 9.5) v = 100f;
-            else if (tamperature < 11f) v = 98f;
-            else if (tamperature < 13f) v = 95.1f;
-            else if (tamperature < 15f) v = 93.2f;
-            else if (tamperature < 17f) v = 90.8f;
-            else if (tamperature < 19f) v = 86.4f;
-            else if (tamperature < 21f) v = 82f;
-            else if (tamperature < 23f) v = 79.4f;
-            else if (tamperature < 25f) v = 77f;
-            else if (tamperature < 27f) v = 75.6f;
-            else if (tamperature < 29f) v = 74.1f;
+            if (temperature < 9.5) v = 100f;
+            else if (temperature < 11f) v = 98f;
+            else if (temperature < 13f) v = 95.1f;
+            else if (temperature < 15f) v = 93.2f;
+            else if (temperature < 17f) v = 90.8f;
+            else if (temperature < 19f) v = 86.4f;
+            else if (temperature < 21f) v = 82f;
+            else if (temperature < 23f) v = 79.4f;
+            else if (temperature < 25f) v = 77f;
+            else if (temperature < 27f) v = 75.6f;
+            else if (temperature < 29f) v = 74.1f;
             else v = 72.6f;
             // The probe reading and its standard share the index step, and step is only advanced
             // after both parses succeed. A non-numeric entry stores nothing and leaves step where
@@ -736,7 +736,7 @@ namespace ModbusRunner
                 return;
             doarray[step] = reading;
             // The typed value is scaled by 4 * v / 500 * 1000. For example, an entry of 10 at a
-            // tamperature of 20 gives v = 82 and a standard of 10 * 4 * 82 / 500 * 1000 = 6560.
+            // temperature of 20 gives v = 82 and a standard of 10 * 4 * 82 / 500 * 1000 = 6560.
             // The probe reading is stored unscaled.
             stdarray[step++] = (standard * 4.0f * v / 500.0f) * 1000.0f;
             if (type == ONE_POINT_TYPE)
@@ -776,7 +776,7 @@ namespace ModbusRunner
                 // With one point captured, the prompt asks for the second solution and polling
                 // goes on.
                 if (step == 1)
-                    textBox52.Text = prmopt2;
+                    textBox52.Text = prompt2;
                 else if (step == 2)
                 {
                     button51.Enabled = true;

@@ -94,7 +94,7 @@ namespace ModbusRunner
 			this.button6.Enabled = false;
 			
 			step = 0;
-			propmtcount = 0;
+			promptcount = 0;
 			phvaluetemp = 4.00f;
 			// Defaults to three-point calibration; button4 starts the same run as two-point.
 			type = THREE_POINT_TYPE;
@@ -159,20 +159,20 @@ namespace ModbusRunner
 			earray[step] = reading;
 			temparray[step++] = temperature;
 			
-			// propmtcount counts presses of button2 and button3 together, so the third press of
+			// promptcount counts presses of button2 and button3 together, so the third press of
 			// either one ends the sequence. A press of button3 moves the prompt along without
 			// storing a point.
-			if(0==propmtcount)
+			if(0==promptcount)
 			{
 				this.textBox8.Text = "pls put into  ph6.86  solution";
 				phvaluetemp = 6.86f;
 			}
-			else if(1==propmtcount)
+			else if(1==promptcount)
 			{
 				this.textBox8.Text = "pls put into  ph9.18  solution";
 				phvaluetemp = 9.18f;
 			}
-			else if(2==propmtcount)
+			else if(2==promptcount)
 			{
 				// The live-reading session is torn down before any calibration session is created,
 				// so the two sessions never run together on the same port.
@@ -185,7 +185,7 @@ namespace ModbusRunner
 				this.button5.Enabled = true;
 				this.button6.Enabled = true;
 				
-				propmtcount = 0;
+				promptcount = 0;
 				
 				if(THREE_POINT_TYPE==type)
 				{
@@ -281,25 +281,25 @@ namespace ModbusRunner
 
 			// This runs after the reset to 0 in the final branch, so the counter ends at 1, not 0,
 			// after a completed sequence.
-			propmtcount++;
+			promptcount++;
 		}
 		private void button3_Click(object sender, System.EventArgs e)
 		{
-			if(0==propmtcount)
+			if(0==promptcount)
 			{
 				// skipphlog records the index of the buffer the user skipped: 0, 1 or 2, matching
-				// propmtcount at the time of the press.
+				// promptcount at the time of the press.
 				skipphlog = 0;
 				this.textBox8.Text = "pls put into  ph6.86  solution";
 				phvaluetemp = 6.86f;
 			}
-			else if(1==propmtcount)
+			else if(1==promptcount)
 			{
 				skipphlog = 1;
 				this.textBox8.Text = "pls put into  ph9.18  solution";
 				phvaluetemp = 9.18f;
 			}
-			else if(2==propmtcount)
+			else if(2==promptcount)
 			{
 				// Skipping on the third prompt still ends the sequence like a normal third press.
 				skipphlog = 2;
@@ -312,7 +312,7 @@ namespace ModbusRunner
 				this.button4.Enabled = true;
 				this.button5.Enabled = true;
 
-				propmtcount = 0;
+				promptcount = 0;
 				
 				// A skip always rules out three-point calibration, so only the prompt is updated.
 				if(THREE_POINT_TYPE==type)
@@ -362,7 +362,7 @@ namespace ModbusRunner
 				}
 			}
 
-			propmtcount++;
+			promptcount++;
 		}
 		/// <summary>
 		/// Expiry and completion handlers share one teardown. Whichever fires first nulls the
@@ -1016,8 +1016,8 @@ namespace ModbusRunner
 			this.button17.Enabled = true;
 			
 			step = 0;
-			prmopt1 = "Pls put into 100%  solution.";
-			prmopt2 = "Pls put into 0%  solution.";
+			prompt1 = "Pls put into 100%  solution.";
+			prompt2 = "Pls put into 0%  solution.";
 			type = ONE_POINT_TYPE;
 			
 			probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
