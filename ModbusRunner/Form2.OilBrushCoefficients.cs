@@ -651,7 +651,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region " brush commnad"
+        #region " brush command "
         private void button65_Click(object sender, EventArgs e)
         {
             // The slave address is re-read from AddressID here, and that value is then kept for
@@ -725,7 +725,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region " res chl cal user right bit "
+        #region " write DO, TUR and CT user k/b "
         /// <summary>
         /// This writes the user k/b typed into textBox26/27 to selector 1. An unparsable entry
         /// throws before the port is opened.
@@ -800,7 +800,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region "res ph calibrate"
+        #region "write pH calibrate"
         /// <summary>
         /// All six pH points are parsed from their text boxes before the port is opened. Any
         /// unparsable box throws before the request is sent.
@@ -857,7 +857,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region "res rop conductive right bit"
+        #region "write ORP user k/b"
         /// <summary>
         /// This writes the k/b from textBox47/48 to selector 5.
         /// </summary>
@@ -883,7 +883,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region "res chl conductive right bit"
+        #region "write CHL user k/b"
         /// <summary>
         /// This writes the k/b from textBox50/51 to selector 6. Those boxes are filled by
         /// getchluserhandler.
@@ -910,7 +910,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region "res Oil conductive right bit"
+        #region "write oil user k/b"
         /// <summary>
         /// This writes the k/b from textBox59/60 to the oil channel, selector 7.
         /// </summary>
@@ -935,7 +935,7 @@ namespace ModbusRunner
             }
         }
         #endregion
-        #region "get16 chl cal user right bit"
+        #region "read pH user k/b"
         /// <summary>
         /// This reads k/b for selector 4 into textBox61/62. Those boxes are the source for
         /// button75.
@@ -1002,7 +1002,7 @@ namespace ModbusRunner
         }
 
         #endregion
-        #region "res16 chl cal user right bit"
+        #region "write pH user k/b"
         /// <summary>
         /// This writes the k/b from textBox61/62 back to selector 4.
         /// </summary>
