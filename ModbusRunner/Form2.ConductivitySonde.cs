@@ -7,7 +7,7 @@ namespace ModbusRunner
     {
         /// <summary>
         /// Ends the conductivity polling session. Every handler is detached before stop and
-        /// destory, so a late callback cannot reach the form. The null check makes repeated calls
+        /// destroy, so a late callback cannot reach the form. The null check makes repeated calls
         /// harmless, for example from both a "no probe" status and a button.
         /// </summary>
         private void getcttimeout()
@@ -20,7 +20,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getctstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -105,7 +105,7 @@ namespace ModbusRunner
             type = TWO_POINT_TYPE;
             probeusercalprocesssession = new ProbeUsercalProcessSession(slaveid);
             // The expire handler is attached before create, so the failure branch must detach it
-            // before destory.
+            // before destroy.
             probeusercalprocesssession.expirehandler += new OutTimeHandler(setusercttimeout);
             if (probeusercalprocesssession.create(port.Text))
             {
@@ -124,7 +124,7 @@ namespace ModbusRunner
                 // If the port could not be opened, the session is discarded and the form keeps no
                 // reference to it.
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setusercttimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -196,7 +196,7 @@ namespace ModbusRunner
                         else
                         {
                             setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                            setprobeusercalsession.destory();
+                            setprobeusercalsession.destroy();
                             setprobeusercalsession = null;
                         }
                     }
@@ -220,7 +220,7 @@ namespace ModbusRunner
                         else
                         {
                             calibrateonesession.expirehandler -= new OutTimeHandler(calibctonetimeout);
-                            calibrateonesession.destory();
+                            calibrateonesession.destroy();
                             calibrateonesession = null;
                         }
                     }
@@ -246,7 +246,7 @@ namespace ModbusRunner
                         else
                         {
                             setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                            setprobeusercalsession.destory();
+                            setprobeusercalsession.destroy();
                             setprobeusercalsession = null;
                         }
                     }
@@ -274,7 +274,7 @@ namespace ModbusRunner
                         else
                         {
                             calibratetwosession.expirehandler -= new OutTimeHandler(calibcttwotimeout);
-                            calibratetwosession.destory();
+                            calibratetwosession.destroy();
                             calibratetwosession = null;
                         }
                     }
@@ -340,7 +340,7 @@ namespace ModbusRunner
                         else
                         {
                             calibrateonesession.expirehandler -= new OutTimeHandler(calibctonetimeout);
-                            calibrateonesession.destory();
+                            calibrateonesession.destroy();
                             calibrateonesession = null;
                         }
                     }
@@ -368,7 +368,7 @@ namespace ModbusRunner
                         else
                         {
                             calibratetwosession.expirehandler -= new OutTimeHandler(calibcttwotimeout);
-                            calibratetwosession.destory();
+                            calibratetwosession.destroy();
                             calibratetwosession = null;
                         }
                     }
@@ -397,7 +397,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calctonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -425,7 +425,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calctonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -451,7 +451,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calcttwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -478,7 +478,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calcttwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -512,7 +512,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -537,7 +537,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resctusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -571,7 +571,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resctuserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -592,7 +592,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -623,7 +623,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getuserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -645,7 +645,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getturusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -672,7 +672,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getturuserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -694,7 +694,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getctusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -721,7 +721,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getctuserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -743,7 +743,7 @@ namespace ModbusRunner
             else
             {
                 gettmsession.expirehandler -= new OutTimeHandler(gettimetimeout);
-                gettmsession.destory();
+                gettmsession.destroy();
                 gettmsession = null;
             }
         }
@@ -755,7 +755,7 @@ namespace ModbusRunner
                 gettmsession.rawdatareporter -= new RawDataReport(updatemessage);
                 gettmsession.expirehandler -= new OutTimeHandler(gettimetimeout);
                 gettmsession.stop();
-                gettmsession.destory();
+                gettmsession.destroy();
                 gettmsession = null;
             }
         }
@@ -813,7 +813,7 @@ namespace ModbusRunner
                 else
                 {
                     settmsession.expirehandler -= new OutTimeHandler(settimetimeout);
-                    settmsession.destory();
+                    settmsession.destroy();
                     settmsession = null;
                 }
             }
@@ -826,7 +826,7 @@ namespace ModbusRunner
                 settmsession.setsnhandler -= new StopSeqSessionHandler(settimehandler);
                 settmsession.rawdatareporter -= new RawDataReport(updatemessage);
                 settmsession.stop();
-                settmsession.destory();
+                settmsession.destroy();
                 settmsession = null;
             }
         }
@@ -851,7 +851,7 @@ namespace ModbusRunner
             else
             {
                 getsondeerrsession.expirehandler -= new OutTimeHandler(geterrortimeout);
-                getsondeerrsession.destory();
+                getsondeerrsession.destroy();
                 getsondeerrsession = null;
             }
         }
@@ -863,7 +863,7 @@ namespace ModbusRunner
                 getsondeerrsession.stthandler -= new ModbusGetDissolveOxygeneHandler(geterrorhandlere);
                 getsondeerrsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getsondeerrsession.stop();
-                getsondeerrsession.destory();
+                getsondeerrsession.destroy();
                 getsondeerrsession = null;
             }
         }
@@ -932,7 +932,7 @@ namespace ModbusRunner
             else
             {
                 setphcalsession.expirehandler -= new OutTimeHandler(escphtimeout);
-                setphcalsession.destory();
+                setphcalsession.destroy();
                 setphcalsession = null;
             }
         }
@@ -951,7 +951,7 @@ namespace ModbusRunner
                 setphcalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setphcalsession.handler -= new ResultHandler(escphhandlere);
                 setphcalsession.stop();
-                setphcalsession.destory();
+                setphcalsession.destroy();
                 setphcalsession = null;
             }
         }
@@ -972,7 +972,7 @@ namespace ModbusRunner
             else
             {
                 getphcalsession.expirehandler -= new OutTimeHandler(getphusertimeout);
-                getphcalsession.destory();
+                getphcalsession.destroy();
                 getphcalsession = null;
             }
         }
@@ -1007,7 +1007,7 @@ namespace ModbusRunner
                 getphcalsession.gethandler -= new GetpHcalibSessionHandler(getphuserhandler);
                 getphcalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getphcalsession.stop();
-                getphcalsession.destory();
+                getphcalsession.destroy();
                 getphcalsession = null;
             }
         }
@@ -1028,7 +1028,7 @@ namespace ModbusRunner
             else
             {
                 getpt1000session.expirehandler -= new OutTimeHandler(getrtcusertimeout);
-                getpt1000session.destory();
+                getpt1000session.destroy();
                 getpt1000session = null;
             }
         }

@@ -21,7 +21,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -150,7 +150,7 @@ namespace ModbusRunner
                 else
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibonetimeout);
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -190,7 +190,7 @@ namespace ModbusRunner
                     else
                     {
                         calibratetwosession.expirehandler -= new OutTimeHandler(calibtwotimeout);
-                        calibratetwosession.destory();
+                        calibratetwosession.destroy();
                         calibratetwosession = null;
                     }
                 }
@@ -219,7 +219,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -247,7 +247,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -269,7 +269,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(caltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -293,7 +293,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(caltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -332,7 +332,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setusertimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -367,7 +367,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -390,7 +390,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(escuserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -415,7 +415,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -445,7 +445,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resuserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -482,7 +482,7 @@ namespace ModbusRunner
 			else
 			{
 			    probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
 			}
         }
@@ -519,7 +519,7 @@ namespace ModbusRunner
 			else
 			{
 			    probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
 			}
         }
@@ -555,7 +555,7 @@ namespace ModbusRunner
 			else
 			{
 			    probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
 			}
         }
@@ -573,7 +573,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getturstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -669,7 +669,7 @@ namespace ModbusRunner
                 else
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibturonetimeout);
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -708,7 +708,7 @@ namespace ModbusRunner
                     else
                     {
                         calibratetwosession.expirehandler -= new OutTimeHandler(calibturtwotimeout);
-                        calibratetwosession.destory();
+                        calibratetwosession.destroy();
                         calibratetwosession = null;
                     }
                 }
@@ -739,7 +739,7 @@ namespace ModbusRunner
                 else
                 {
                     calibratezerosession.expirehandler -= new OutTimeHandler(calibturzerotimeout);
-                    calibratezerosession.destory();
+                    calibratezerosession.destroy();
                     calibratezerosession = null;
                 }
             }
@@ -760,7 +760,7 @@ namespace ModbusRunner
                     calibratezerosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratezerosession.resulthandler -= new ResultHandler(calturzerohandlere);
                     calibratezerosession.stop();
-                    calibratezerosession.destory();
+                    calibratezerosession.destroy();
                     calibratezerosession = null;
                 }
             }
@@ -787,7 +787,7 @@ namespace ModbusRunner
                     calibratezerosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratezerosession.resulthandler -= new ResultHandler(calturzerohandlere);
                     calibratezerosession.stop();
-                    calibratezerosession.destory();
+                    calibratezerosession.destroy();
                     calibratezerosession = null;
                 }
             }
@@ -808,7 +808,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calturonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -833,7 +833,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calturonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -854,7 +854,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calturtwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -878,7 +878,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calturtwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -912,7 +912,7 @@ namespace ModbusRunner
 			else
 			{
 			    setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
 			}
         }
@@ -936,7 +936,7 @@ namespace ModbusRunner
 			else
 			{
 			    setprobeusercalsession.expirehandler -= new OutTimeHandler(resturusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
 			}
         }
@@ -963,7 +963,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resturuserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -1001,7 +1001,7 @@ namespace ModbusRunner
 			else
 			{
 			    probeusercalprocesssession.expirehandler -= new OutTimeHandler(setusercttimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
 			}
         }

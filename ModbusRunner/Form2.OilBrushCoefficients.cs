@@ -35,14 +35,14 @@ namespace ModbusRunner
         {
             if (null != getprobeusercalsession)
             {
-                // Handlers are detached before stop and destory so that a late callback cannot
+                // Handlers are detached before stop and destroy so that a late callback cannot
                 // reach a session that has already been released. The field is then cleared so the
                 // next click can create a fresh one.
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getchlusertimeout);
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getchluserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -65,7 +65,7 @@ namespace ModbusRunner
             else
             {
                 getvoltagesession.expirehandler -= new OutTimeHandler(getvoltimeout);
-                getvoltagesession.destory();
+                getvoltagesession.destroy();
                 getvoltagesession = null;
             }
         }
@@ -78,7 +78,7 @@ namespace ModbusRunner
                 getvoltagesession.gethandler -= new GetTemperatureSessionHandler(getvolhandlere);
                 getvoltagesession.rawdatareporter -= new RawDataReport(updatemessage);
                 getvoltagesession.stop();
-                getvoltagesession.destory();
+                getvoltagesession.destroy();
                 getvoltagesession = null;
             }
         }
@@ -128,7 +128,7 @@ namespace ModbusRunner
             else
             {
                 setpropowoffsession.expirehandler -= new OutTimeHandler(setpowofftimeout);
-                setpropowoffsession.destory();
+                setpropowoffsession.destroy();
                 setpropowoffsession = null;
             }
         }
@@ -141,7 +141,7 @@ namespace ModbusRunner
                 setpropowoffsession.gethandler -= new StopSeqSessionHandler(setpowoffhandler);
                 setpropowoffsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setpropowoffsession.stop();
-                setpropowoffsession.destory();
+                setpropowoffsession.destroy();
                 setpropowoffsession = null;
             }
         }
@@ -190,7 +190,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -239,7 +239,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getoilstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -292,7 +292,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -340,7 +340,7 @@ namespace ModbusRunner
                 else
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(caliboilonetimeout);
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -383,7 +383,7 @@ namespace ModbusRunner
                     else
                     {
                         calibratetwosession.expirehandler -= new OutTimeHandler(caliboiltwotimeout);
-                        calibratetwosession.destory();
+                        calibratetwosession.destroy();
                         calibratetwosession = null;
                     }
                 }
@@ -415,7 +415,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(caloilonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -444,7 +444,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(caloilonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -471,7 +471,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(caloiltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -500,7 +500,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(caloiltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -536,7 +536,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -558,7 +558,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resoilusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -593,7 +593,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resoiluserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -615,7 +615,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getoilusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -646,7 +646,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getoiluserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -673,7 +673,7 @@ namespace ModbusRunner
             else
             {
                 setbrushsession.expirehandler -= new OutTimeHandler(setbruhandler);
-                setbrushsession.destory();
+                setbrushsession.destroy();
                 setbrushsession = null;
             }
         }
@@ -685,7 +685,7 @@ namespace ModbusRunner
                 setbrushsession.sethandler -= new StopSeqSessionHandler(setbruhandler);
                 setbrushsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setbrushsession.stop();
-                setbrushsession.destory();
+                setbrushsession.destroy();
                 setbrushsession = null;
             }
         }
@@ -708,7 +708,7 @@ namespace ModbusRunner
             else
             {
                 stbrushsession.expirehandler -= new OutTimeHandler(stbruhandler);
-                stbrushsession.destory();
+                stbrushsession.destroy();
                 stbrushsession = null;
             }
         }
@@ -720,7 +720,7 @@ namespace ModbusRunner
                 stbrushsession.sethandler -= new StopSeqSessionHandler(stbruhandler);
                 stbrushsession.rawdatareporter -= new RawDataReport(updatemessage);
                 stbrushsession.stop();
-                stbrushsession.destory();
+                stbrushsession.destroy();
                 stbrushsession = null;
             }
         }
@@ -747,7 +747,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -771,7 +771,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resturusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -795,7 +795,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resctusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -824,7 +824,7 @@ namespace ModbusRunner
             else
             {
                 setphcalsession.expirehandler -= new OutTimeHandler(escphtimeout);
-                setphcalsession.destory();
+                setphcalsession.destroy();
                 setphcalsession = null;
             }
         }
@@ -851,7 +851,7 @@ namespace ModbusRunner
                     setphcalsession.rawdatareporter -= new RawDataReport(updatemessage);
                     setphcalsession.handler -= new ResultHandler(setphhandlere);
                     setphcalsession.stop();
-                    setphcalsession.destory();
+                    setphcalsession.destroy();
                     setphcalsession = null;
                 }
             }
@@ -878,7 +878,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resorpusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -905,7 +905,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(reschlusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -930,7 +930,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resoilusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -954,7 +954,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getphkbtimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -980,7 +980,7 @@ namespace ModbusRunner
                     getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getphkbhandler);
                     getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                     getprobeusercalsession.stop();
-                    getprobeusercalsession.destory();
+                    getprobeusercalsession.destroy();
                     getprobeusercalsession = null;
                 }
             }
@@ -996,7 +996,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getphkbhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -1023,7 +1023,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resphkbtimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }

@@ -33,13 +33,13 @@ namespace ModbusRunner
             // arrive or teardown runs twice.
             if (null != getpt1000session)
             {
-                // Handlers are detached before stop/destory so that a late callback cannot reach
+                // Handlers are detached before stop/destroy so that a late callback cannot reach
                 // the form for a session that is already disposed.
                 getpt1000session.expirehandler -= new OutTimeHandler(getrtcusertimeout);
                 getpt1000session.gethandler -= new GetSequentialDataSessionHandler(getrtcuserhandler);
                 getpt1000session.rawdatareporter -= new RawDataReport(updatemessage);
                 getpt1000session.stop();
-                getpt1000session.destory();
+                getpt1000session.destroy();
                 getpt1000session = null;
             }
         }
@@ -67,7 +67,7 @@ namespace ModbusRunner
             else
             {
                 restorept1000session.expirehandler -= new OutTimeHandler(restorept1000sessiontimeout);
-                restorept1000session.destory();
+                restorept1000session.destroy();
                 restorept1000session = null;
             }
         }
@@ -112,7 +112,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -182,7 +182,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getorpstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -218,7 +218,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -269,7 +269,7 @@ namespace ModbusRunner
                 else
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(caliborponetimeout);
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -311,7 +311,7 @@ namespace ModbusRunner
                     else
                     {
                         calibratetwosession.expirehandler -= new OutTimeHandler(caliborptwotimeout);
-                        calibratetwosession.destory();
+                        calibratetwosession.destroy();
                         calibratetwosession = null;
                     }
                 }
@@ -339,7 +339,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calorponehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -368,7 +368,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calorponehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -390,7 +390,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calorptwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -415,7 +415,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calorptwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -451,7 +451,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -475,7 +475,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(resorpusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -508,7 +508,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resorpuserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
 
@@ -532,7 +532,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getorpusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -562,7 +562,7 @@ namespace ModbusRunner
                 getprobeusercalsession.gethandler -= new GetSequentialDataSessionHandler(getorpuserhandler);
                 getprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 getprobeusercalsession.stop();
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }
@@ -604,7 +604,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -649,7 +649,7 @@ namespace ModbusRunner
                 probeusercalprocesssession.stthandler -= new ModbusGetDissolveOxygeneHandler(getchlstthandler);
                 probeusercalprocesssession.rawdatareporter -= new RawDataReport(updatemessage);
                 probeusercalprocesssession.stop();
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -701,7 +701,7 @@ namespace ModbusRunner
             else
             {
                 probeusercalprocesssession.expirehandler -= new OutTimeHandler(setuserturtimeout);
-                probeusercalprocesssession.destory();
+                probeusercalprocesssession.destroy();
                 probeusercalprocesssession = null;
             }
         }
@@ -767,7 +767,7 @@ namespace ModbusRunner
                 else
                 {
                     calibrateonesession.expirehandler -= new OutTimeHandler(calibchlonetimeout);
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -807,7 +807,7 @@ namespace ModbusRunner
                     else
                     {
                         calibratetwosession.expirehandler -= new OutTimeHandler(calibchltwotimeout);
-                        calibratetwosession.destory();
+                        calibratetwosession.destroy();
                         calibratetwosession = null;
                     }
                 }
@@ -837,7 +837,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calchlonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -863,7 +863,7 @@ namespace ModbusRunner
                     calibrateonesession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibrateonesession.resulthandler -= new ResultHandler(calchlonehandlere);
                     calibrateonesession.stop();
-                    calibrateonesession.destory();
+                    calibrateonesession.destroy();
                     calibrateonesession = null;
                 }
             }
@@ -885,7 +885,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calchltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -910,7 +910,7 @@ namespace ModbusRunner
                     calibratetwosession.rawdatareporter -= new RawDataReport(updatemessage);
                     calibratetwosession.resulthandler -= new ResultHandler(calchltwohandlere);
                     calibratetwosession.stop();
-                    calibratetwosession.destory();
+                    calibratetwosession.destroy();
                     calibratetwosession = null;
                 }
             }
@@ -943,7 +943,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(escusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -967,7 +967,7 @@ namespace ModbusRunner
             else
             {
                 setprobeusercalsession.expirehandler -= new OutTimeHandler(reschlusertimeout);
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -997,7 +997,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(reschluserhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
 
@@ -1020,7 +1020,7 @@ namespace ModbusRunner
             else
             {
                 getprobeusercalsession.expirehandler -= new OutTimeHandler(getchlusertimeout);
-                getprobeusercalsession.destory();
+                getprobeusercalsession.destroy();
                 getprobeusercalsession = null;
             }
         }

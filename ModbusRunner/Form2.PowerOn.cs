@@ -17,7 +17,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resphkbhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 // Clearing the field makes a second callback, such as a late timeout after a
                 // reply, skip this cleanup.
                 setprobeusercalsession = null;
@@ -32,7 +32,7 @@ namespace ModbusRunner
                 setprobeusercalsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setprobeusercalsession.handler -= new ResultHandler(resphkbhandlere);
                 setprobeusercalsession.stop();
-                setprobeusercalsession.destory();
+                setprobeusercalsession.destroy();
                 setprobeusercalsession = null;
             }
         }
@@ -60,7 +60,7 @@ namespace ModbusRunner
                 // The create call failed, so only the timeout handler was attached and only it
                 // needs removing.
                 setpropowonsession.expirehandler -= new OutTimeHandler(setpowontimeout);
-                setpropowonsession.destory();
+                setpropowonsession.destroy();
                 setpropowonsession = null;
             }
         }
@@ -74,7 +74,7 @@ namespace ModbusRunner
                 setpropowonsession.gethandler -= new StopSeqSessionHandler(setpowonhandler);
                 setpropowonsession.rawdatareporter -= new RawDataReport(updatemessage);
                 setpropowonsession.stop();
-                setpropowonsession.destory();
+                setpropowonsession.destroy();
                 setpropowonsession = null;
             }
         }

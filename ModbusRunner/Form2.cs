@@ -73,7 +73,7 @@ namespace ModbusRunner
 				pHusercalprocesssession.stthandler -= getphstthandler;
 				pHusercalprocesssession.getvalhandler -= getonlinehandlere;
 				pHusercalprocesssession.stop();
-				pHusercalprocesssession.destory();
+				pHusercalprocesssession.destroy();
 				pHusercalprocesssession = null;
 			}
 		}
@@ -120,7 +120,7 @@ namespace ModbusRunner
 			else
 			{
 				pHusercalprocesssession.expirehandler -= getphcaltimeout;
-				pHusercalprocesssession.destory();
+				pHusercalprocesssession.destroy();
 				pHusercalprocesssession = null;
 			}
 		}
@@ -225,7 +225,7 @@ namespace ModbusRunner
 						else
 						{
 							calibrationphthreesession.expirehandler -= threesessiontimeout;
-							calibrationphthreesession.destory();
+							calibrationphthreesession.destroy();
 							calibrationphthreesession = null;
 						}
 					}
@@ -272,7 +272,7 @@ namespace ModbusRunner
 						else
 						{
 							calibrationphtwosession.expirehandler -= twosessiontimeout;
-							calibrationphtwosession.destory();
+							calibrationphtwosession.destroy();
 							calibrationphtwosession = null;
 						}
 					}
@@ -355,7 +355,7 @@ namespace ModbusRunner
 						else
 						{
 							calibrationphtwosession.expirehandler -= twosessiontimeout;
-							calibrationphtwosession.destory();
+							calibrationphtwosession.destroy();
 							calibrationphtwosession = null;
 						}
 					}
@@ -385,7 +385,7 @@ namespace ModbusRunner
 					calibrationphthreesession.rawdatareporter -= updatemessage;
 					calibrationphthreesession.handler -= threesessionhandler;
 					calibrationphthreesession.stop();
-					calibrationphthreesession.destory();
+					calibrationphthreesession.destroy();
 					calibrationphthreesession = null;
 				}
 			}			
@@ -414,7 +414,7 @@ namespace ModbusRunner
 					calibrationphthreesession.rawdatareporter -= updatemessage;
 					calibrationphthreesession.handler -= threesessionhandler;
 					calibrationphthreesession.stop();
-					calibrationphthreesession.destory();
+					calibrationphthreesession.destroy();
 					calibrationphthreesession = null;
 				}
 			}
@@ -436,7 +436,7 @@ namespace ModbusRunner
 					calibrationphtwosession.rawdatareporter -= updatemessage;
 					calibrationphtwosession.handler -= twosessionhandler;
 					calibrationphtwosession.stop();
-					calibrationphtwosession.destory();
+					calibrationphtwosession.destroy();
 					calibrationphtwosession = null;
 				}
 			}			
@@ -461,7 +461,7 @@ namespace ModbusRunner
 					calibrationphtwosession.rawdatareporter -= updatemessage;
 					calibrationphtwosession.handler -= twosessionhandler;
 					calibrationphtwosession.stop();
-					calibrationphtwosession.destory();
+					calibrationphtwosession.destroy();
 					calibrationphtwosession = null;
 				}
 			}
@@ -486,7 +486,7 @@ namespace ModbusRunner
 			else
 			{
 				calibrationphresoresession.expirehandler -= restoresessiontimeout;
-				calibrationphresoresession.destory();
+				calibrationphresoresession.destroy();
 				calibrationphresoresession = null;
 			}
 		}
@@ -507,7 +507,7 @@ namespace ModbusRunner
 					calibrationphresoresession.rawdatareporter -= updatemessage;
 					calibrationphresoresession.handler -= restoresessionhandler;
 					calibrationphresoresession.stop();
-					calibrationphresoresession.destory();
+					calibrationphresoresession.destroy();
 					calibrationphresoresession = null;
 				}
 			}			
@@ -530,7 +530,7 @@ namespace ModbusRunner
 					calibrationphresoresession.rawdatareporter -= updatemessage;
 					calibrationphresoresession.handler -= restoresessionhandler;
 					calibrationphresoresession.stop();
-					calibrationphresoresession.destory();
+					calibrationphresoresession.destroy();
 					calibrationphresoresession = null;
 				}
 			}
@@ -565,7 +565,7 @@ namespace ModbusRunner
 				else
 				{
 					getallvaluesession.expirehandler -= getpt1000timeout;
-					getallvaluesession.destory();
+					getallvaluesession.destroy();
 					getallvaluesession = null;
 				}
 			}
@@ -590,7 +590,7 @@ namespace ModbusRunner
 				else
 				{
 					calibrationpt1000session.expirehandler -= pt1000calsessiontimeout;
-					calibrationpt1000session.destory();
+					calibrationpt1000session.destroy();
 					calibrationpt1000session = null;
 				}
 			}
@@ -605,7 +605,7 @@ namespace ModbusRunner
 				getallvaluesession.gethandler -= getresistancehandlere;
 				getallvaluesession.rawdatareporter -= updatemessage;
 				getallvaluesession.stop();
-				getallvaluesession.destory();
+				getallvaluesession.destroy();
 				getallvaluesession = null;
 			}						
 		}		
@@ -632,7 +632,7 @@ namespace ModbusRunner
 					getallvaluesession.gethandler -= getresistancehandlere;
 					getallvaluesession.rawdatareporter -= updatemessage;
 					getallvaluesession.stop();
-					getallvaluesession.destory();
+					getallvaluesession.destroy();
 					getallvaluesession = null;
 				}				
 			}
@@ -657,7 +657,7 @@ namespace ModbusRunner
 					calibrationpt1000session.rawdatareporter -= updatemessage;
 					calibrationpt1000session.gethandler -= pt1000calsessionhandler;
 					calibrationpt1000session.stop();
-					calibrationpt1000session.destory();
+					calibrationpt1000session.destroy();
 					calibrationpt1000session = null;
 				}
 			}			
@@ -683,7 +683,7 @@ namespace ModbusRunner
 					calibrationpt1000session.rawdatareporter -= updatemessage;
 					calibrationpt1000session.gethandler -= pt1000calsessionhandler;
 					calibrationpt1000session.stop();
-					calibrationpt1000session.destory();
+					calibrationpt1000session.destroy();
 					calibrationpt1000session = null;
 				}
 			}
@@ -705,7 +705,7 @@ namespace ModbusRunner
 			else
 			{
 				getpt1000tempsession.expirehandler -= getpt1000temptimeout;
-				getpt1000tempsession.destory();
+				getpt1000tempsession.destroy();
 				getpt1000tempsession = null;
 			}
 		}
@@ -717,7 +717,7 @@ namespace ModbusRunner
 				getpt1000tempsession.gethandler -= getpt1000temphandlere;
 				getpt1000tempsession.rawdatareporter -= updatemessage;
 				getpt1000tempsession.stop();
-				getpt1000tempsession.destory();
+				getpt1000tempsession.destroy();
 				getpt1000tempsession = null;
 			}						
 		}		
@@ -756,7 +756,7 @@ namespace ModbusRunner
 			else
 			{
 				restorept1000session.expirehandler -= restorept1000sessiontimeout;
-				restorept1000session.destory();
+				restorept1000session.destroy();
 				restorept1000session = null;
 			}
 		}
@@ -777,7 +777,7 @@ namespace ModbusRunner
 					restorept1000session.rawdatareporter -= updatemessage;
 					restorept1000session.gethandler -= restorept1000sessionhandler;
 					restorept1000session.stop();
-					restorept1000session.destory();
+					restorept1000session.destroy();
 					restorept1000session = null;
 				}
 			}			
@@ -800,7 +800,7 @@ namespace ModbusRunner
 					restorept1000session.rawdatareporter -= updatemessage;
 					restorept1000session.gethandler -= restorept1000sessionhandler;
 					restorept1000session.stop();
-					restorept1000session.destory();
+					restorept1000session.destroy();
 					restorept1000session = null;
 				}
 			}
@@ -832,7 +832,7 @@ namespace ModbusRunner
 				else
 				{
 					setidsnsession.expirehandler -= setsntimeout;
-					setidsnsession.destory();
+					setidsnsession.destroy();
 					setidsnsession = null;
 				}
 			}
@@ -845,7 +845,7 @@ namespace ModbusRunner
 				setidsnsession.setsnhandler -= setsnhandler;
 				setidsnsession.rawdatareporter -= updatemessage;
 				setidsnsession.stop();
-				setidsnsession.destory();
+				setidsnsession.destroy();
 				setidsnsession = null;
 			}						
 		}		
@@ -861,7 +861,7 @@ namespace ModbusRunner
 				setidsnsession.setsnhandler -= setsnhandler;
 				setidsnsession.rawdatareporter -= updatemessage;
 				setidsnsession.stop();
-				setidsnsession.destory();
+				setidsnsession.destroy();
 				setidsnsession = null;
 			}
 		}
@@ -882,7 +882,7 @@ namespace ModbusRunner
 			else
 			{
 				getbrushsession.expirehandler -= getwippertimeout;
-				getbrushsession.destory();
+				getbrushsession.destroy();
 				getbrushsession = null;
 			}
 		}
@@ -894,7 +894,7 @@ namespace ModbusRunner
 				getbrushsession.gethandler -= getwipperhandlere;
 				getbrushsession.rawdatareporter -= updatemessage;
 				getbrushsession.stop();
-				getbrushsession.destory();
+				getbrushsession.destroy();
 				getbrushsession = null;
 			}						
 		}		
@@ -918,7 +918,7 @@ namespace ModbusRunner
 					getbrushsession.gethandler -= getwipperhandlere;
 					getbrushsession.rawdatareporter -= updatemessage;
 					getbrushsession.stop();
-					getbrushsession.destory();
+					getbrushsession.destroy();
 					getbrushsession = null;
 				}				
 			}
@@ -944,7 +944,7 @@ namespace ModbusRunner
 			else
 			{
 				getallvaluesession.expirehandler -= getpt1000timeout;
-				getallvaluesession.destory();
+				getallvaluesession.destroy();
 				getallvaluesession = null;
 			}
 		}
@@ -971,7 +971,7 @@ namespace ModbusRunner
 			else
 			{
 				getallvaluesession.expirehandler -= getHumtimeout;
-				getallvaluesession.destory();
+				getallvaluesession.destroy();
 				getallvaluesession = null;
 			}
 		}
@@ -983,7 +983,7 @@ namespace ModbusRunner
 				getallvaluesession.gethandler -= getHumhandlere;
 				getallvaluesession.rawdatareporter -= updatemessage;
 				getallvaluesession.stop();
-				getallvaluesession.destory();
+				getallvaluesession.destroy();
 				getallvaluesession = null;
 			}						
 		}		
@@ -1038,7 +1038,7 @@ namespace ModbusRunner
 			else
 			{
 				probeusercalprocesssession.expirehandler -= setusertimeout;
-				probeusercalprocesssession.destory();
+				probeusercalprocesssession.destroy();
 				probeusercalprocesssession = null;
 			}
 		}//end

@@ -4,7 +4,7 @@ namespace ModbusRunner
 {
     /// <summary>
     /// Base for all probe sessions. Each session owns one port and one stack; create must succeed
-    /// before start, and destory releases both.
+    /// before start, and destroy releases both.
     /// </summary>
     class Session
     {    
@@ -48,7 +48,7 @@ namespace ModbusRunner
         /// <summary>
         /// Safe to call twice: port is nulled after closing, so a second call does nothing.
         /// </summary>
-        public void destory()
+        public void destroy()
         {
             if (null != port)
             {
