@@ -55,7 +55,7 @@ namespace ModbusRunner
 		CalibrateOneSession calibrateonesession;
 		CalibrateTwoSession calibratetwosession;
 		CalibrateZeroSession calibratezerosession;
-		CalibrationphresoreSession calibrationphresoresession;
+		CalibrationphrestoreSession calibrationphrestoresession;
 		CalibrationphthreeSession calibrationphthreesession;
 		CalibrationphtwoSession calibrationphtwosession;
 		Calibrationpt1000Session calibrationpt1000session;

@@ -473,21 +473,21 @@ namespace ModbusRunner
 		/// </summary>
 		private void button6_Click(object sender, System.EventArgs e)
 		{
-			calibrationphresoresession = new CalibrationphresoreSession(slaveid);
-			calibrationphresoresession.expirehandler += restoresessiontimeout;
+			calibrationphrestoresession = new CalibrationphrestoreSession(slaveid);
+			calibrationphrestoresession.expirehandler += restoresessiontimeout;
 					
-			if(calibrationphresoresession.create(port.Text))
+			if(calibrationphrestoresession.create(port.Text))
 			{
-				calibrationphresoresession.handler += restoresessionhandler;
-				calibrationphresoresession.rawdatareporter += updatemessage;
+				calibrationphrestoresession.handler += restoresessionhandler;
+				calibrationphrestoresession.rawdatareporter += updatemessage;
 
-				calibrationphresoresession.start();
+				calibrationphrestoresession.start();
 			}
 			else
 			{
-				calibrationphresoresession.expirehandler -= restoresessiontimeout;
-				calibrationphresoresession.destroy();
-				calibrationphresoresession = null;
+				calibrationphrestoresession.expirehandler -= restoresessiontimeout;
+				calibrationphrestoresession.destroy();
+				calibrationphrestoresession = null;
 			}
 		}
 		private void restoresessiontimeout()
@@ -501,14 +501,14 @@ namespace ModbusRunner
 			{
 				this.textBox8.Text = "Restore failed.";
 
-				if(null!=calibrationphresoresession)
+				if(null!=calibrationphrestoresession)
 				{				
-					calibrationphresoresession.expirehandler -= restoresessiontimeout;
-					calibrationphresoresession.rawdatareporter -= updatemessage;
-					calibrationphresoresession.handler -= restoresessionhandler;
-					calibrationphresoresession.stop();
-					calibrationphresoresession.destroy();
-					calibrationphresoresession = null;
+					calibrationphrestoresession.expirehandler -= restoresessiontimeout;
+					calibrationphrestoresession.rawdatareporter -= updatemessage;
+					calibrationphrestoresession.handler -= restoresessionhandler;
+					calibrationphrestoresession.stop();
+					calibrationphrestoresession.destroy();
+					calibrationphrestoresession = null;
 				}
 			}			
 		}		
@@ -524,14 +524,14 @@ namespace ModbusRunner
 				if(result)
 					this.textBox8.Text = "Set/Restore succeed!";
 
-				if(null!=calibrationphresoresession)
+				if(null!=calibrationphrestoresession)
 				{				
-					calibrationphresoresession.expirehandler -= restoresessiontimeout;
-					calibrationphresoresession.rawdatareporter -= updatemessage;
-					calibrationphresoresession.handler -= restoresessionhandler;
-					calibrationphresoresession.stop();
-					calibrationphresoresession.destroy();
-					calibrationphresoresession = null;
+					calibrationphrestoresession.expirehandler -= restoresessiontimeout;
+					calibrationphrestoresession.rawdatareporter -= updatemessage;
+					calibrationphrestoresession.handler -= restoresessionhandler;
+					calibrationphrestoresession.stop();
+					calibrationphrestoresession.destroy();
+					calibrationphrestoresession = null;
 				}
 			}
 		}

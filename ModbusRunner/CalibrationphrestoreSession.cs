@@ -4,9 +4,9 @@ namespace ModbusRunner
     /// Writes a fixed set of six pH calibration values through the same call as the user
     /// calibration.
     /// </summary>
-    class CalibrationphresoreSession:Session
+    class CalibrationphrestoreSession:Session
     {
-        public CalibrationphresoreSession(byte slaveid)
+        public CalibrationphrestoreSession(byte slaveid)
             : base(slaveid)
         {
         }
