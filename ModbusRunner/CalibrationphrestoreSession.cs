@@ -21,18 +21,18 @@ namespace ModbusRunner
             z5 = 6.86F;
             a5 = -6.56F;
             N = -1.04F;
-            stack.responsehandler.setprobeparahandler += new  ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler += new  ModbusSetPressureResponseHandler(setprobeparahandler);
             stack.setpHcal(z4, a4, M, z5, a5, N);
         }
 
         public void stop()
         {
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler handler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != handler)
                 handler(true);

@@ -124,19 +124,19 @@ namespace ModbusRunner
             k2 = (thirde - seconde) / deltaxy - 54.2f - 0.1984f * thirdt;
             // wrongflag is reset but never set, so handler always gets true.
             wrongflag = 0;
-            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setprobeparahandler);
             stack.setpHcal(b, m, k, b2, m2, k2);
 
         } 
         
         public void stop()
         {           
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler handler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != handler)
             {

@@ -77,7 +77,7 @@ namespace ModbusRunner
             // The slope term is corrected by 54.2 plus 0.1984 times the second point's
             // temperature.
             k = (seconde - firste) / deltaxy - 54.2f - 0.1984f * secondt;
-             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
+             stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setprobeparahandler);
              // Select 2 writes the new fit into the first slot; any other value writes it into the
              // second slot.
              if (select == 2)
@@ -88,12 +88,12 @@ namespace ModbusRunner
         
         public void stop()
         {           
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler handler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != handler)
                 handler(true);

@@ -50,18 +50,18 @@ namespace ModbusRunner
             b = ((caltemp - pt1000res[n - 2]) * m) + pt1000res[n - 1];
             k = realres - b;
 
-            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);            
+            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setprobeparahandler);            
             stack.settpuserpara(1, k);
         }
 
         public void stop()
         {
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler gethandler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != gethandler)
             {

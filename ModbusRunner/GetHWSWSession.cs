@@ -33,8 +33,8 @@ namespace ModbusRunner
         {            
             if(null!=gethandler)
             {
-                string hw = String.Format("{0:d}", (int)hwmaj) + "." + String.Format("{0:d}", (int)hwmin);
-                string sw = String.Format("{0:d}", (int)swmaj) + "." + String.Format("{0:d}", (int)swmin);
+                string hw = String.Format("{0:d}", hwmaj) + "." + String.Format("{0:d}", hwmin);
+                string sw = String.Format("{0:d}", swmaj) + "." + String.Format("{0:d}", swmin);
                 gethandler(hw, sw);
             }
         }

@@ -11,13 +11,13 @@ namespace ModbusRunner
 
         public void start()
         {
-            stack.responsehandler.gettimeresponsehandler += new ModbusGetTimeResponseHandler(getidsnhandler);
+            stack.responsehandler.gettimeresponsehandler += new ModbusGetTimeResponseHandler(gettimehandler);
             stack.getsondetime();
         }
 
         public void stop()
         {
-            stack.responsehandler.gettimeresponsehandler -= new ModbusGetTimeResponseHandler(getidsnhandler);
+            stack.responsehandler.gettimeresponsehandler -= new ModbusGetTimeResponseHandler(gettimehandler);
         }
 
         //====================get handler==================
@@ -27,7 +27,7 @@ namespace ModbusRunner
         /// Fields are printed as hex, which shows packed decimal digits as-is, e.g. 0x23 shows
         /// "23".
         /// </summary>
-        private void getidsnhandler(byte second, byte minite, byte hour, byte date, byte month, byte year)
+        private void gettimehandler(byte second, byte minute, byte hour, byte date, byte month, byte year)
         {
             if (null != gethandler)
             {
@@ -35,7 +35,7 @@ namespace ModbusRunner
                     + "." + String.Format("{0:x2}", month)
                     + "." + String.Format("{0:x2}", date) + " "
                     + String.Format("{0:x2}", hour)
-                    + ":" + String.Format("{0:x2}", minite)
+                    + ":" + String.Format("{0:x2}", minute)
                     + ":" + String.Format("{0:x2}", second);
                 gethandler(time);
             }

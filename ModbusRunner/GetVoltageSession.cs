@@ -7,17 +7,18 @@ namespace ModbusRunner
         }
 
         /// <summary>
-        /// Requests the conductivity reading through the shared online-data event.
+        /// Requests the CHL/ORP voltage (select 0 of the binary online read) through the shared
+        /// online-data event.
         /// </summary>
         public void start()
         {
-            stack.responsehandler.getonlinedatahandler += new ModbusGetTemperatureResponseHandler(getdisolveoxygenhandler);
+            stack.responsehandler.getonlinedatahandler += new ModbusGetTemperatureResponseHandler(getvoltagehandler);
             stack.getonlineCond(0);
         }
 
         public void stop()
         {
-            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getdisolveoxygenhandler);
+            stack.responsehandler.getonlinedatahandler -= new ModbusGetTemperatureResponseHandler(getvoltagehandler);
         }
 
         public GetTemperatureSessionHandler gethandler;
@@ -25,11 +26,11 @@ namespace ModbusRunner
         /// <summary>
         /// The result code is dropped; the value is passed on even when result reports failure.
         /// </summary>
-        private void getdisolveoxygenhandler(float temperature,int result)
+        private void getvoltagehandler(float data, int result)
         {
             if (null != gethandler)
             {
-                gethandler(temperature);
+                gethandler(data);
             }
         }
     }

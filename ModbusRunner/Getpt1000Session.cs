@@ -12,18 +12,18 @@ namespace ModbusRunner
 
         public void start()
         {
-            stack.responsehandler.getsequentialdatahandler += new ModbusGetSequentialDataResponseHandler(getonlinedatahandler);
+            stack.responsehandler.getsequentialdatahandler += new ModbusGetSequentialDataResponseHandler(getProbeparahandler);
             stack.gettpuserpara();
         }
 
         public void stop()
         {
-            stack.responsehandler.getsequentialdatahandler -= new ModbusGetSequentialDataResponseHandler(getonlinedatahandler);
+            stack.responsehandler.getsequentialdatahandler -= new ModbusGetSequentialDataResponseHandler(getProbeparahandler);
         }
 
         public GetSequentialDataSessionHandler gethandler;
 
-        private void getonlinedatahandler(float pk, float pb)
+        private void getProbeparahandler(float pk, float pb)
         {
             if (null!=gethandler)
             {

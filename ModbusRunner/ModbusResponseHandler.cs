@@ -65,7 +65,7 @@ namespace ModbusRunner
             // The PTCALPARA read reply is reported through getsequentialdatahandler, the same
             // callback as the sequential and DO user-calibration data. The receiver cannot tell
             // these sources apart from the arguments.
-            gethandlertable[(int)ModbusFunctions.PTCALPARA] += this.getphusercalpara;
+            gethandlertable[(int)ModbusFunctions.PTCALPARA] += this.getpt1000para;
 
 			gethandlertable[(int)ModbusFunctions.ONLINEDATA]+=this.getonlinedata;
 
@@ -93,12 +93,12 @@ namespace ModbusRunner
 		public void handle(int result,byte op,byte ob,byte[] data)
 		{
 			if (0x03 == op) {
-				if (null != gethandlertable[(int)ob])
-					gethandlertable[(int)ob](result,data);
+				if (null != gethandlertable[ob])
+					gethandlertable[ob](result,data);
 			}
 			else if (0x10 == op) {
-				if (null!=sethandlertable[(int)ob])
-					sethandlertable[(int)ob](result,data);
+				if (null!=sethandlertable[ob])
+					sethandlertable[ob](result,data);
 			}
 			else{//dummy
 			}
@@ -183,8 +183,8 @@ namespace ModbusRunner
         {
             if (null != getwipperhandler)
             {
-                int demo = ModbusStruct.Getwipper(data);
-                getwipperhandler(demo);
+                int time = ModbusStruct.Getwipper(data);
+                getwipperhandler(time);
             }
         }
 
@@ -208,7 +208,7 @@ namespace ModbusRunner
             }
         }
 
-        private void getphusercalpara(int result, byte[] data)//dataLen_bits==4
+        private void getpt1000para(int result, byte[] data)//dataLen_bits==4
         {
                         
             if (null != getsequentialdatahandler)
@@ -368,18 +368,18 @@ namespace ModbusRunner
         {
 			if (null != gettimeresponsehandler) 
             {
-                // Buffer of 8 time bytes. Indexes 0 to 4 map to year, month, day, hour and minute,
-                // and index 6 to isTest. Indexes 5 and 7 are not forwarded.
+                // Buffer of 8 time bytes. Indexes 0 to 4 map to second, minute, hour, day and month,
+                // and index 6 to year. Indexes 5 and 7 are not forwarded.
                 byte[] array = new byte[8];
                 ModbusStruct.GetSONDETime(data, array);
-                byte year = array[0];
-                byte month = array[1];
-                byte day = array[2];
-                byte hour = array[3];
-                byte minute = array[4];
-                byte isTest = array[6];
+                byte second = array[0];
+                byte minute = array[1];
+                byte hour = array[2];
+                byte day = array[3];
+                byte month = array[4];
+                byte year = array[6];
 
-                gettimeresponsehandler(year, month, day, hour, minute, isTest); 
+                gettimeresponsehandler(second, minute, hour, day, month, year); 
             }
 
         }

@@ -42,7 +42,7 @@ namespace ModbusRunner
         {
             stack.responsehandler.getprostthandler+=getProbestthandler;
             stack.responsehandler.getsequentialdatahandler += getProbeparahandler;
-            stack.responsehandler.getonlinedatahandler += getsequentialdatahandler;
+            stack.responsehandler.getonlinedatahandler += getonlinedatahandler;
             stack.getprostt(select);
         }
 
@@ -53,7 +53,7 @@ namespace ModbusRunner
         {
             stack.responsehandler.getprostthandler -= getProbestthandler;
             stack.responsehandler.getsequentialdatahandler -= getProbeparahandler;
-            stack.responsehandler.getonlinedatahandler -= getsequentialdatahandler;
+            stack.responsehandler.getonlinedatahandler -= getonlinedatahandler;
             if (null != delaythread)
             {
                 delaythread.Abort();
@@ -108,7 +108,7 @@ namespace ModbusRunner
         /// <summary>
         /// The result code is dropped. Only the value reaches getvalhandler.
         /// </summary>
-        void getsequentialdatahandler(float data, int result)
+        void getonlinedatahandler(float data, int result)
         {
             if (null != getvalhandler)
             {

@@ -26,18 +26,18 @@ namespace ModbusRunner
 
         public void start()
         {           
-            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setprobeparahandler);
             stack.settpuserpara(pk,pb);
         }
 
         public void stop()
         {
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler gethandler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != gethandler)
             {

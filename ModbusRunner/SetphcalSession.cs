@@ -55,19 +55,19 @@ namespace ModbusRunner
         /// </summary>
         public void start()
         {           
-            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler += new ModbusSetPressureResponseHandler(setprobeparahandler);
             stack.setpHcal(firstp, secondp, thirdp, forthp, fifthp, sixthp);
 
         }
         
         public void stop()
         {
-            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(getonlinedatahandler);
+            stack.responsehandler.setprobeparahandler -= new ModbusSetPressureResponseHandler(setprobeparahandler);
         }
 
         public ResultHandler handler;
 
-        private void getonlinedatahandler()
+        private void setprobeparahandler()
         {
             if (null != handler)
                 handler(true);
