@@ -13,16 +13,8 @@ namespace ModbusRunner
 
         public void start()
         {
-            float z4, a4, M;
-            float z5, a5, N;
-            z4 = 6.86F;
-            a4 = -6.72F;
-            M = 0.04F;
-            z5 = 6.86F;
-            a5 = -6.56F;
-            N = -1.04F;
             stack.responsehandler.setprobeparahandler += new  ModbusSetPressureResponseHandler(setprobeparahandler);
-            stack.setpHcal(z4, a4, M, z5, a5, N);
+            stack.setpHcal(6.86F, -6.72F, 0.04F, 6.86F, -6.56F, -1.04F);
         }
 
         public void stop()

@@ -890,13 +890,13 @@ namespace ModbusRunner
                     s = "No error";
                 else if ((data & 0x1) == 1)
                     s = "Wiper Problem\t";
-                else if ((byte)(data & 0x2) == 2)
+                else if ((data & 0x2) == 2)
                     s += "Humidity conmunication issue\t";
-                else if ((byte)(data & 0x4) == 4)
+                else if ((data & 0x4) == 4)
                     s += "Bad Voltage\t";
-                else if ((byte)(data & 0x8) == 8)
+                else if ((data & 0x8) == 8)
                     s += "Communication issue\t";
-                else if ((byte)(data & 0x10) == 0x10)
+                else if ((data & 0x10) == 0x10)
                     s += "Sonde has water\t";
                 textBox33.Text = s;
             }
