@@ -1012,22 +1012,22 @@ namespace ModbusRunner
             }
         }
         /// <summary>
-        /// Reads through a Getpt1000Session. Its reply and its timeout are routed to the getrtcuser
+        /// Reads through a Getpt1000Session. Its reply and its timeout are routed to the getpt1000user
         /// handlers.
         /// </summary>
         private void button43_Click(object sender, EventArgs e)
         {
             getpt1000session = new Getpt1000Session(slaveid);
-            getpt1000session.expirehandler += new OutTimeHandler(getrtcusertimeout);
+            getpt1000session.expirehandler += new OutTimeHandler(getpt1000usertimeout);
             if (getpt1000session.create(port.Text))
             {
-                getpt1000session.gethandler += new GetSequentialDataSessionHandler(getrtcuserhandler);
+                getpt1000session.gethandler += new GetSequentialDataSessionHandler(getpt1000userhandler);
                 getpt1000session.rawdatareporter += new RawDataReport(updatemessage);
                 getpt1000session.start();
             }
             else
             {
-                getpt1000session.expirehandler -= new OutTimeHandler(getrtcusertimeout);
+                getpt1000session.expirehandler -= new OutTimeHandler(getpt1000usertimeout);
                 getpt1000session.destroy();
                 getpt1000session = null;
             }

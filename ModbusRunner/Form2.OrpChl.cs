@@ -6,7 +6,7 @@ namespace ModbusRunner
     public partial class Form2 : Form
     {
         #region ORP PT1000 operation
-        private void getrtcuserhandler(float k, float b)
+        private void getpt1000userhandler(float k, float b)
         {
             // Session callbacks can arrive off the UI thread. The call is re-posted to the
             // control's thread with the same arguments, and the else branch then runs there.
@@ -14,7 +14,7 @@ namespace ModbusRunner
             {
                 // The delegate wraps this same method, so it re-enters on the UI thread and takes
                 // the else branch.
-                updatephcaldelegate d = new updatephcaldelegate(getrtcuserhandler);
+                updatephcaldelegate d = new updatephcaldelegate(getpt1000userhandler);
                 textBox41.BeginInvoke(d, new object[] { k, b });
             }
             else
@@ -23,11 +23,11 @@ namespace ModbusRunner
                 textBox42.Text = string.Format("{0:f6}", b);
                 // The same teardown serves both as the timeout handler and as the cleanup after a
                 // successful read, so one read leaves no open session behind.
-                getrtcusertimeout();
+                getpt1000usertimeout();
             }
         }
 
-        private void getrtcusertimeout()
+        private void getpt1000usertimeout()
         {
             // The null check makes repeated calls harmless, whether a timeout and a result both
             // arrive or teardown runs twice.
@@ -35,8 +35,8 @@ namespace ModbusRunner
             {
                 // Handlers are detached before stop/destroy so that a late callback cannot reach
                 // the form for a session that is already disposed.
-                getpt1000session.expirehandler -= new OutTimeHandler(getrtcusertimeout);
-                getpt1000session.gethandler -= new GetSequentialDataSessionHandler(getrtcuserhandler);
+                getpt1000session.expirehandler -= new OutTimeHandler(getpt1000usertimeout);
+                getpt1000session.gethandler -= new GetSequentialDataSessionHandler(getpt1000userhandler);
                 getpt1000session.rawdatareporter -= new RawDataReport(updatemessage);
                 getpt1000session.stop();
                 getpt1000session.destroy();
